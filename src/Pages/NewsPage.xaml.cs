@@ -1,0 +1,16 @@
+namespace HRMSApp.Pages {
+    using System.Diagnostics.CodeAnalysis;
+    using Autofac;
+    using Base;
+    using Helpers;
+    using Services;
+    using ViewModels;
+
+    [ExcludeFromCodeCoverage]
+    public partial class NewsPage : CustomPage {
+        public NewsPage() {
+            // Loads the XAML; its bindings resolve only once a BindingContext is set.
+            InitializeComponent();
+        }
+    }
+}
