@@ -1,6 +1,4 @@
 using HRMSApp.Pages.Base;
-using HRMSApp.Resources;
-using HRMSApp.Services.Network;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -6,10 +6,5 @@ namespace HRMSApp.Pages
     [XamlFilePath("Pages/LeaveApplicationDetailPage.xaml")]
     public partial class LeaveApplicationDetailPage : HRMSApp.Pages.Base.CustomPage
     {
-        public LeaveApplicationDetailPage()
-        {
-            // Builds the XAML-declared controls; named elements stay null until this runs.
-            InitializeComponent();
-        }
     }
 }

@@ -1,15 +1,9 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Forms.PancakeView;
 using HRMSApp.Pages.Base;
-using HRMSApp.Assets.Models;
-using Rg.Plugins.Popup.Extensions;
 using HRMSApp.Pages.Popups;
-using HRMSApp.Services.Contract;
-using HRMSApp.Pages.DynamicAppraisalAddEdit;
 using HRMSApp.Assets.Controls;
-using HRMSApp.Assets.Enums;
 using HRMSApp.Assets.Converters;
 using DLToolkit.Forms.Controls;
 
@@ -18,6 +12,9 @@ namespace HRMSApp.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeaveApplicationPage : CustomPage
     {
+        private FlowListView AppliReceivedListView;
+        private FlowListView MyAppliListView;
+
         /// <summary>
         /// The page has no XAML markup behind it; the whole layout is built in code by the
         /// InitializeComponent defined below, and bindings resolve against the BindingContext set

@@ -8,7 +8,7 @@ namespace HRMSApp.Pages
         /// <summary>
         /// Builds one list row: a four-column grid with a one-pixel divider beneath it.
         /// </summary>
-        private object LoadDataTemplate()
+        private object CreateAppliReceivedItemView()
         {
             var dateLabel = new Label { VerticalOptions = LayoutOptions.CenterAndExpand };
             dateLabel.SetBinding(Label.TextProperty, "LeaveAppDate", stringFormat: "{0:dd-MM-yyyy}");

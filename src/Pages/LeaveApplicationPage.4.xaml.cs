@@ -5,14 +5,12 @@ namespace HRMSApp.Pages
 {
     public partial class LeaveApplicationPage : CustomPage
     {
-        private DataTemplate LoadDataTemplate()
+        private View CreateMyAppliItemView()
         {
 
 
             // The factory runs once for each row the list builds, so every row gets its own new
             // views and none are shared between rows.
-            return new DataTemplate(() =>
-            {
 
                 var grid = new Grid { Padding = new Thickness(10), VerticalOptions = LayoutOptions.Start };
                 var stackLayout = new StackLayout();
@@ -102,7 +100,6 @@ namespace HRMSApp.Pages
 
 
                 return stackLayout;
-            });
         }
 
 

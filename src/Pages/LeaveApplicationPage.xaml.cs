@@ -1,6 +1,4 @@
-using HRMSApp.Model;
 using HRMSApp.Pages.Base;
-using HRMSApp.Repository;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -8,10 +6,5 @@ namespace HRMSApp.Pages
 {
     public partial class LeaveApplicationPage : CustomPage
     {
-        public LeaveApplicationPage()
-        {
-            // Loads the XAML layout; named elements stay null until this runs.
-            InitializeComponent();
-        }
     }
 }

@@ -5,8 +5,13 @@ namespace HRMSApp.Pages
 {
     public partial class MissPunchApplicationDetailPage
     {
+        private StackLayout MemberLeavesList;
+
         private sealed partial class LeaveBalanceRowTemplate
         {
+            internal object[] parentValues;
+            internal MissPunchApplicationDetailPage root;
+
             /// <summary>
             /// Builds the view for a single leave row.
             /// </summary>

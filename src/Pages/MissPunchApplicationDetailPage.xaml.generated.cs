@@ -191,7 +191,7 @@ namespace HRMSApp.Pages {
             MemberLeavesList = memberLeavesList;
             memberLeavesList.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("MemberLeaves"));
             var memberLeaveTemplate = new DataTemplate();
-            var templateLoader = new MissPunchApplicationDetailPage.gn();
+            var templateLoader = new MissPunchApplicationDetailPage.LeaveBalanceRowTemplate();
             templateLoader.parentValues = new object[] {
                 memberLeaveTemplate,
                 memberLeavesList,

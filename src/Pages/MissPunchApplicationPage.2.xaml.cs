@@ -9,6 +9,9 @@ namespace HRMSApp.Pages
 {
 	public partial class MissPunchApplicationPage: CustomPage
 	{
+		private FlowListView AppliReceivedListView;
+		private FlowListView MyAppliListView;
+
 		private void InitializeComponent()
 		{
 			SetBinding(Page.TitleProperty, new Binding("Title"));

@@ -1,11 +1,7 @@
 using DLToolkit.Forms.Controls;
-using HRMSApp.Ioc;
 using HRMSApp.Models;
 using HRMSApp.Pages.Base;
-using HRMSApp.Pages.Cells;
 using HRMSApp.Services;
-using HRMSApp.Services.Interfaces;
-using HRMSApp.Utility;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -18,28 +14,27 @@ namespace HRMSApp.Pages
         {
             InitializeComponent();
 
-            // The tap handlers below cast BindingContext back to MissPunchApplicationPageModel on
-            // every tap, so the context must stay that type or the cast throws.
-            BindingContext = App.Locator.MissPunchApplicationPageModel;
+            // The tap handlers below cast BindingContext back to MissPunchApplicationPageViewModel
+            // on every tap, so the context must stay that type or the cast throws.
 
             AppliReceivedListView.FlowItemTappedCommand = new Command(async (item) =>
             {
-                MissPunchApplicationPageModel viewModel = (MissPunchApplicationPageModel)this.BindingContext;
+                ViewModels.MissPunchApplicationPageViewModel viewModel = (ViewModels.MissPunchApplicationPageViewModel)this.BindingContext;
 
-                // A tapped item that is not a MissPunchApplicationModel becomes null here and is
-                // still passed to ItemTapped.
-                var app = item as MissPunchApplicationModel;
-                viewModel.ItemTapped(app);
+                // A tapped item that is not a MissPunchAppliDetails becomes null here and is
+                // still passed to ViewApplicationCommand.
+                var app = item as MissPunchAppliDetails;
+                viewModel.ViewApplicationCommand.Execute(app);
             });
 
             // Both lists share the same handling, so each request reaches the view model the same
             // way.
             MyAppliListView.FlowItemTappedCommand = new Command(async (item) =>
             {
-                MissPunchApplicationPageModel viewModel = (MissPunchApplicationPageModel)this.BindingContext;
+                ViewModels.MissPunchApplicationPageViewModel viewModel = (ViewModels.MissPunchApplicationPageViewModel)this.BindingContext;
 
-                var app = item as MissPunchApplicationModel;
-                viewModel.ItemTapped(app);
+                var app = item as MissPunchAppliDetails;
+                viewModel.ViewApplicationCommand.Execute(app);
             });
         }
     }

@@ -1,8 +1,6 @@
 using HRMSApp.Models;
 using HRMSApp.Pages.Base;
-using HRMSApp.Resources.Localization;
 using HRMSApp.Services;
-using HRMSApp.Services.MissPunch;
 using HRMSApp.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -12,8 +10,11 @@ namespace HRMSApp.Pages
     public partial class MissPunchApplicationPage : CustomPage
     {
 
-        private sealed partial class go
+        private sealed partial class AppliReceivedTemplateLoader
         {
+            internal object[] parentValues;
+            internal MissPunchApplicationPage root;
+
             /// <summary>
             /// Builds one row of the application list; the returned StackLayout holds the
             /// five-column grid and a separator line beneath it.

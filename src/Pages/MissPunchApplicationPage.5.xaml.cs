@@ -7,6 +7,21 @@ namespace HRMSApp.Pages
     public partial class MissPunchApplicationPage : CustomPage
     {
         /// <summary>
+        /// Row factory for the my-applications list; each call builds the row of LoadDataTemplate
+        /// below.
+        /// </summary>
+        private sealed class MyAppliTemplateLoader
+        {
+            internal object[] parentValues;
+            internal MissPunchApplicationPage root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.LoadDataTemplate().CreateContent();
+            }
+        }
+
+        /// <summary>
         /// Builds one row of the request list: a five-column grid of the request's fields plus a
         /// one-unit-high divider stacked beneath it.
         /// </summary>

@@ -8,6 +8,18 @@ namespace HRMSApp.Pages
 {
     public partial class NewMissPunchApplicationPage : CustomPage
     {
+        private StackLayout MemberLeavesList;
+
+        public NewMissPunchApplicationPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Row factory for the leave balance list; each call builds a new row.
+        /// </summary>
+        private object LoadMemberLeaveTemplate() => new gs().LoadDataTemplate();
+
         /// <summary>
         /// Builds the whole page in code. Every binding path is resolved against the BindingContext
         /// set elsewhere. The sections are added top to bottom in display order.

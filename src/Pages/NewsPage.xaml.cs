@@ -2,7 +2,6 @@ namespace HRMSApp.Pages {
     using System.Diagnostics.CodeAnalysis;
     using Autofac;
     using Base;
-    using Helpers;
     using Services;
     using ViewModels;
 

@@ -4,23 +4,27 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using HRMSApp.Assets.ViewModels;
 
 using HRMSApp.Pages.Base;
-using HRMSApp.Services.Leaves;
-using HRMSApp.Services.Dashboard;
-using HRMSApp.Services.Employees;
 using Acr.UserDialogs;
-using HRMSApp.Assets.Models;
 
 using Decimal = System.Decimal;
 
 
 namespace HRMSApp.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PaySlipPage : CustomPage
 	{
+        private sealed class DeductionsTemplateLoader
+        {
+            internal object[] parentValues;
+            internal PaySlipPage root;
+
+            internal object LoadDataTemplate()
+            {
+                return PaySlipPage.LoadDataTemplate();
+            }
+        }
 
         /// <summary>
         /// Builds one pay slip row for a list template: a 1-unit divider above a three-column grid.

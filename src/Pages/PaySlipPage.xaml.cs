@@ -11,6 +11,9 @@ namespace HRMSApp.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaySlipPage : CustomPage
     {
+        private StackLayout EarningsList;
+        private StackLayout DeductionsList;
+
         public PaySlipPage()
         {
             InitializeComponent();
@@ -255,7 +258,7 @@ namespace HRMSApp.Pages
             EarningsList = earningsList;
             DeductionsList = deductionsList;
 
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
             Content = scrollView;
         }
     }

@@ -1,14 +1,6 @@
-using HRMSApp.Assets.Classes;
 using HRMSApp.Assets.Controls;
-using HRMSApp.Assets.Enums;
-using HRMSApp.Models.CustomPinModel;
-using HRMSApp.Models.UserModel;
 using HRMSApp.Pages.Base;
-using HRMSApp.Singletons;
-using HRMSApp.Stores;
-using HRMSApp.Stores.UpdateStores;
 using Xamarin.Forms;
-using Xamarin.Forms.GoogleMaps;
 
 namespace HRMSApp.Pages
 {

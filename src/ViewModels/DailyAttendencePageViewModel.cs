@@ -1,7 +1,5 @@
 using Acr.UserDialogs;
 using HRMSApp.Assets.Helpers;
-using HRMSApp.CustomControl.Pickers;
-using HRMSApp.Interface;
 using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;

@@ -7,10 +7,6 @@ using System.Windows.Input;
 using HRMSApp.Models.Enums;
 using HRMSApp.Assets.Helpers;
 using System.Security.Principal;
-using HRMSApp.UserControls.Popup;
-using static Rg.Plugins.Popup.Services.PopupNavigation;
-using Rg.Plugins.Popup.Services;
-using HRMSApp.UserControls;
 using Xamarin.Forms;
 
 namespace HRMSApp.ViewModels

@@ -5,7 +5,6 @@ using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;
 using HRMSApp.ViewModels.Base;
-using HRMSApp.Views;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

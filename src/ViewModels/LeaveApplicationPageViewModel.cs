@@ -1,7 +1,5 @@
 using Acr.UserDialogs;
 using DLToolkit.Forms.Controls;
-using HRMSApp.Assets.Common;
-using HRMSApp.Assets.Extensions;
 using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;

@@ -1,12 +1,8 @@
 using Autofac;
-using HRMSApp.Assets.Common;
 using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;
-using HRMSApp.Services.DataServices;
-using HRMSApp.Services.Settings;
 using HRMSApp.ViewModels.Base;
-using HRMSApp.Views;
 using Xamarin.Forms;
 
 namespace HRMSApp.ViewModels

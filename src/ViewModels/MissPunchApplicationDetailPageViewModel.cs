@@ -1,11 +1,9 @@
 using Acr.UserDialogs;
 using HRMSApp.Assets.Helpers;
-using HRMSApp.Assets.Messages;
 using HRMSApp.Assets.Validations;
 using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;
-using HRMSApp.Services.Logout;
 using HRMSApp.ViewModels.Base;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,8 @@
 using Acr.UserDialogs;
-using HRMSApp.Assets.Constants;
 using HRMSApp.Assets.Helpers;
-using HRMSApp.Assets.Messages;
 using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;
-using HRMSApp.Services.Logout;
 using HRMSApp.ViewModels.Base;
 using Plugin.Media;
 using Plugin.Media.Abstractions;

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using HRMSApp.Assets.Constants;
 using HRMSApp.Assets.Helpers;
 using HRMSApp.Assets.Validations;
 using HRMSApp.Models;
@@ -14,7 +13,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using DataType = HRMSApp.Assets.Constants.CommonEnum;
 namespace HRMSApp.ViewModels
 {
     public class NewApplicationPageViewModel : ViewModel

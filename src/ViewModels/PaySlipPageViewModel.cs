@@ -11,7 +11,6 @@ using System.Linq;
 using Acr.UserDialogs;
 using Xamarin.Essentials;
 using HRMSApp.Assets.Helpers;
-using HRMSApp.Services.Applicance;
 
 namespace HRMSApp.ViewModels
 {

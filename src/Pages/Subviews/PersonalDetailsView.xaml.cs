@@ -1,9 +1,7 @@
 using Xamarin.Forms;
 using HRMSApp.Models;
 using HRMSApp.ViewModels;
-using HRMSApp.MVC;
 using FFImageLoading.Forms;
-using HRMSApp.Utils;
 
 namespace HRMSApp.Pages.Subviews
 {

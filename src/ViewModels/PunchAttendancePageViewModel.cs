@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Acr.UserDialogs;
+using HRMSApp.Assets.Helpers;
+using HRMSApp.Models;
+using HRMSApp.Services.AppServices;
+using HRMSApp.Services.Data;
+using HRMSApp.ViewModels.Base;
+using Plugin.Media;
+using Plugin.Media.Abstractions;
+using Xamarin.Essentials;
+using Location = HRMSApp.Models.Location;
+
+namespace HRMSApp.ViewModels
+{
+    /// <summary>
+    /// Punch page view model, shared by punch attendance and photo attendance. Photo mode is set
+    /// only by IsPhotoPunch = true in the Init arguments; it takes a photo and uploads it before
+    /// the punch is sent.
+    /// </summary>
+    public class PunchAttendancePageViewModel : ViewModel
+    {
+        #region Properties
+        private bool _isPhotoPunch;
+        public bool IsPhotoPunch
+        {
+            get => _isPhotoPunch;
+            set
+            {
+                _isPhotoPunch = value;
+                OnPropertyChanged(nameof(IsPhotoPunch));
+            }
+        }
+
+        /// <summary>
+        /// The last position read from the device, or null when none was available. The punch is
+        /// sent with this position, so a null here means nothing can be sent.
+        /// </summary>
+        private Location _location;
+        public Location Location
+        {
+            get => _location;
+            set
+            {
+                _location = value;
+                OnPropertyChanged(nameof(Location));
+            }
+        }
+
+        private List<Location> _customPinsList = new List<Location>();
+        public List<Location> CustomPinsList
+        {
+            get => _customPinsList;
+            set
+            {
+                _customPinsList = value;
+                OnPropertyChanged(nameof(CustomPinsList));
+            }
+        }
+
+        private string _address;
+        public string Address
+        {
+            get => _address;
+            set
+            {
+                _address = value;
+                OnPropertyChanged(nameof(Address));
+            }
+        }
+
+        private DateTime _punchDateTime = DateTime.Now;
+        public DateTime PunchDateTime
+        {
+            get => _punchDateTime;
+            set
+            {
+                _punchDateTime = value;
+                OnPropertyChanged(nameof(PunchDateTime));
+            }
+        }
+
+        /// <summary>
+        /// Already formatted text, since the page binds it without a StringFormat.
+        /// </summary>
+        private string _punchAttendanceTime;
+        public string PunchAttendanceTime
+        {
+            get => _punchAttendanceTime;
+            set
+            {
+                _punchAttendanceTime = value;
+                OnPropertyChanged(nameof(PunchAttendanceTime));
+            }
+        }
+
+        private List<PunchDetails> _lastPunches = new List<PunchDetails>();
+        public List<PunchDetails> LastPunches
+        {
+            get => _lastPunches;
+            set
+            {
+                _lastPunches = value;
+                OnPropertyChanged(nameof(LastPunches));
+            }
+        }
+        #endregion
+
+        #region Commands
+        public ICommand RefreshLocationCommand => new RelayCommandWithArgsAsync<object>(async arg =>
+        {
+            await RefreshLocation();
+        }, this);
+
+        public ICommand PunchAttendanceCommand => new RelayCommandWithArgsAsync<object>(async arg =>
+        {
+            await SubmitPunchAttendance();
+        }, this);
+        #endregion
+
+        #region Constructor
+        public PunchAttendancePageViewModel(INavigationService navigationService, CustomProxy customProxy, IAppUtility appUtility) : base(navigationService, customProxy, appUtility)
+        {
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Args may be null (punch attendance) or a dictionary holding IsPhotoPunch = true (photo
+        /// attendance). Any other value of the key counts as a plain punch.
+        /// </summary>
+        public override void Init(object args)
+        {
+            base.Init(args);
+            var values = args as IDictionary<string, object>;
+            IsPhotoPunch = values != null && values.ContainsKey("IsPhotoPunch") && values["IsPhotoPunch"] is bool isPhoto && isPhoto;
+            Title = IsPhotoPunch ? "PHOTO ATTENDANCE" : "PUNCH ATTENDANCE";
+        }
+
+        /// <summary>
+        /// The position and the last punches are read again on every appearance.
+        /// </summary>
+        public override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await RefreshLocation();
+            await BindLastPunches();
+        }
+
+        /// <summary>
+        /// Reads the device position, shows it as the only pin and asks the HR server for the
+        /// address at that point. The date and time shown are the moment of the reading. Without a
+        /// position the location and pin are cleared and the address is left as it was.
+        /// </summary>
+        public async Task RefreshLocation()
+        {
+            try
+            {
+                using (UserDialogs.Instance.Loading("Loading...."))
+                {
+                    var position = await Geolocation.GetLocationAsync();
+                    PunchDateTime = DateTime.Now;
+                    PunchAttendanceTime = PunchDateTime.ToString("hh:mm:ss");
+                    if (position == null)
+                    {
+                        Location = null;
+                        CustomPinsList = new List<Location>();
+                        return;
+                    }
+                    Location = new Location { lat = position.Latitude, lng = position.Longitude };
+                    CustomPinsList = new List<Location> { Location };
+
+                    // The coordinates go as invariant strings, so the decimal separator is always
+                    // a dot whatever the device culture.
+                    var response = await CustomProxy.GetAddressesByLatLongCustomAPI(new GetLocationRequestModel
+                    {
+                        EmployeeId = Settings.UserDetails.EmployeeId,
+                        CompanyCode = Settings.UserDetails.CompanyCode,
+                        latitude = position.Latitude.ToString(CultureInfo.InvariantCulture),
+                        longitude = position.Longitude.ToString(CultureInfo.InvariantCulture)
+                    });
+                    if (response != null && response.Result)
+                    {
+                        Address = response.location;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// The server answers the last five punches, newest first. A failed call keeps the list
+        /// already shown.
+        /// </summary>
+        public async Task BindLastPunches()
+        {
+            try
+            {
+                var request = new EmployeePayslipRequest
+                {
+                    CompanyCode = Settings.UserDetails.CompanyCode,
+                    CompanyID = Settings.UserDetails.CompanyId,
+                    EmployeeID = Settings.UserDetails.EmployeeId
+                };
+                var response = await CustomProxy.GetPunchDetails(request);
+                if (response != null && response.Result && response.Data != null)
+                {
+                    LastPunches = response.Data;
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Without a position nothing is sent. In photo mode the photo is taken and uploaded
+        /// first; a cancelled photo or a failed upload stops here, and the punch then carries the
+        /// uploaded photo's URL.
+        /// </summary>
+        public async Task SubmitPunchAttendance()
+        {
+            try
+            {
+                if (Location == null)
+                {
+                    UserDialogs.Instance.Toast("Unable to get your location. Tap refresh and try again.");
+                    return;
+                }
+
+                MediaFile file = null;
+                if (IsPhotoPunch)
+                {
+                    await CrossMedia.Current.Initialize();
+                    if (!CrossMedia.Current.IsCameraAvailable)
+                    {
+                        UserDialogs.Instance.Toast("Camera is not available");
+                        return;
+                    }
+                    // The camera is shown outside the loading dialog. Null means the user
+                    // cancelled.
+                    file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions());
+                    if (file == null)
+                        return;
+                }
+
+                using (UserDialogs.Instance.Loading("Loading...."))
+                {
+                    string photo = null;
+                    if (file != null)
+                    {
+                        PhotoPunchAttendanceResponse uploadResponse;
+                        using (var stream = file.GetStream())
+                        {
+                            uploadResponse = await CustomProxy.UploadUserImage(Settings.UserDetails.EmployeeId, stream, file.Path, Path.GetFileName(file.Path), Settings.UserDetails.CompanyCode, Settings.UserDetails.CompanyId.ToString());
+                        }
+                        if (uploadResponse == null || !uploadResponse.Result || uploadResponse.Data == null)
+                        {
+                            ShowFailure(uploadResponse);
+                            return;
+                        }
+                        photo = uploadResponse.Data.Photo;
+                    }
+
+                    var punchRequest = new PunchAttendance
+                    {
+                        CompanyCode = Settings.UserDetails.CompanyCode,
+                        EmployeeId = Settings.UserDetails.EmployeeId,
+                        CompanyId = Settings.UserDetails.CompanyId,
+                        latitude = Location.lat,
+                        longitude = Location.lng,
+                        device_id = 0,
+                        location = Address,
+                        Photo = photo
+                    };
+                    var response = await CustomProxy.PunchAttendance(punchRequest);
+                    if (response != null && response.Result)
+                    {
+                        UserDialogs.Instance.Toast(response.Message);
+                        await BindLastPunches();
+                    }
+                    else
+                    {
+                        ShowFailure(response);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Toasts Messages, else Message, else a generic failure text.
+        /// </summary>
+        private void ShowFailure(CommonResponse response)
+        {
+            if (response != null && !string.IsNullOrEmpty(response.Messages))
+                UserDialogs.Instance.Toast(response.Messages);
+            else if (response != null && !string.IsNullOrEmpty(response.Message))
+                UserDialogs.Instance.Toast(response.Message);
+            else
+                UserDialogs.Instance.Toast("Something went wrong!!!");
+        }
+        #endregion
+    }
+}
