@@ -9,9 +9,10 @@ namespace HRMSApp.Assets
     public static class AppConst
     {
         /// <summary>
-        /// Where the company lookup goes: the environment variable HRMS_SERVER when set.
+        /// Where the company lookup goes: the environment variable HRMS_SERVER when set, read on
+        /// every lookup.
         /// </summary>
-        public static readonly string CompanyLookupBaseUrl = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HRMS_SERVER"))
+        public static string CompanyLookupBaseUrl => string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HRMS_SERVER"))
             ? "http://127.0.0.1:5080/"
             : Environment.GetEnvironmentVariable("HRMS_SERVER");
 

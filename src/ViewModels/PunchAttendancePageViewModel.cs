@@ -164,7 +164,7 @@ namespace HRMSApp.ViewModels
                 {
                     var position = await Geolocation.GetLocationAsync();
                     PunchDateTime = DateTime.Now;
-                    PunchAttendanceTime = PunchDateTime.ToString("hh:mm:ss");
+                    PunchAttendanceTime = PunchDateTime.ToString("HH:mm:ss");
                     if (position == null)
                     {
                         Location = null;

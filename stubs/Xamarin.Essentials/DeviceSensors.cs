@@ -1,0 +1,152 @@
+// Stand-in for the device parts of Xamarin.Essentials (Geolocation, Connectivity): the registry's
+// package has no implementation for this machine. The phone stand-in is the device: it sets the
+// position (SetPosition, ClearPosition) and whether the network is on (SetNetworkAccess).
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    /// <summary>
+    /// A position on the earth.
+    /// </summary>
+    public class Location
+    {
+        public Location()
+        {
+        }
+
+        public Location(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+            Timestamp = DateTimeOffset.UtcNow;
+        }
+
+        public double Latitude { get; set; }
+
+        public double Longitude { get; set; }
+
+        public DateTimeOffset Timestamp { get; set; }
+
+        public double? Accuracy { get; set; }
+    }
+
+    public enum GeolocationAccuracy
+    {
+        Default,
+        Lowest,
+        Low,
+        Medium,
+        High,
+        Best
+    }
+
+    /// <summary>
+    /// How precise and how quick a position request must be. The device answers at once.
+    /// </summary>
+    public class GeolocationRequest
+    {
+        public GeolocationRequest()
+        {
+        }
+
+        public GeolocationRequest(GeolocationAccuracy accuracy)
+        {
+            DesiredAccuracy = accuracy;
+        }
+
+        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
+        {
+            DesiredAccuracy = accuracy;
+            Timeout = timeout;
+        }
+
+        public GeolocationAccuracy DesiredAccuracy { get; set; }
+
+        public TimeSpan Timeout { get; set; }
+    }
+
+    /// <summary>
+    /// The device's position; null until the device has one.
+    /// </summary>
+    public static class Geolocation
+    {
+        private static Location _position;
+
+        /// <summary>
+        /// The host sets where the device is.
+        /// </summary>
+        public static void SetPosition(double latitude, double longitude)
+        {
+            Volatile.Write(ref _position, new Location(latitude, longitude));
+        }
+
+        /// <summary>
+        /// The host forgets the position, as a device without a fix.
+        /// </summary>
+        public static void ClearPosition()
+        {
+            Volatile.Write(ref _position, null);
+        }
+
+        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(Current());
+
+        public static Task<Location> GetLocationAsync() => Task.FromResult(Current());
+
+        public static Task<Location> GetLocationAsync(GeolocationRequest request) => Task.FromResult(Current());
+
+        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken) => Task.FromResult(Current());
+
+        /// <summary>
+        /// A copy, so a caller's changes don't move the device.
+        /// </summary>
+        private static Location Current()
+        {
+            var position = Volatile.Read(ref _position);
+            return position == null ? null : new Location(position.Latitude, position.Longitude);
+        }
+    }
+
+    public enum NetworkAccess
+    {
+        Unknown,
+        None,
+        Local,
+        ConstrainedInternet,
+        Internet
+    }
+
+    public class ConnectivityChangedEventArgs : EventArgs
+    {
+        public ConnectivityChangedEventArgs(NetworkAccess access)
+        {
+            NetworkAccess = access;
+        }
+
+        public NetworkAccess NetworkAccess { get; }
+    }
+
+    /// <summary>
+    /// Whether the device can reach the internet; on until the host turns it off.
+    /// </summary>
+    public static class Connectivity
+    {
+        private static volatile NetworkAccess _networkAccess = NetworkAccess.Internet;
+
+        public static NetworkAccess NetworkAccess => _networkAccess;
+
+        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+
+        /// <summary>
+        /// The host turns the network on or off.
+        /// </summary>
+        public static void SetNetworkAccess(NetworkAccess access)
+        {
+            if (_networkAccess == access)
+                return;
+            _networkAccess = access;
+            ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access));
+        }
+    }
+}
