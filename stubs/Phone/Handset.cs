@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using Acr.UserDialogs;
@@ -31,14 +30,13 @@ namespace Phone
     {
         private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
         private static readonly TimeSpan MaxSettle = TimeSpan.FromSeconds(30);
-        private static readonly PropertyInfo IsPlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         private static readonly object StartLock = new object();
         private static Handset _running;
 
         private readonly UiThread _ui = new UiThread();
         private readonly List<string> _events = new List<string>();
         private readonly List<object> _dialogs = new List<object>();
-        private List<Page> _shown = new List<Page>();
+        private readonly PageWatcher _pages = new PageWatcher();
         private List<Usable> _usables = new List<Usable>();
 
         private Handset()
@@ -69,7 +67,7 @@ namespace Phone
             UserDialogs.LoadingHidden += phone.OnLoadingHidden;
             MessagingCenter.Subscribe<Page, AlertArguments>(phone, Page.AlertSignalName, (page, alert) => phone.OnDialog(alert));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(phone, Page.ActionSheetSignalName, (page, sheet) => phone.OnDialog(sheet));
-            phone._ui.AfterWork = phone.TrackPages;
+            phone._ui.AfterWork = phone._pages.Track;
             phone._ui.Crashed = phone.OnCrash;
             Device.PlatformServices = new PhonePlatformServices(phone._ui, phone.Show, Path.Combine(dataFolder, "store"));
             Device.Info = new PhoneDeviceInfo();
@@ -104,8 +102,6 @@ namespace Phone
 
         public string Tap(int n) => Act(n, "tap", (element, usable) =>
         {
-            if (!((VisualElement)element).IsEnabled)
-                return;
             if (usable.Tap != null)
                 usable.Tap();
             else if (element is Button button)
@@ -319,9 +315,7 @@ namespace Phone
                 Settle();
                 _ui.Invoke(() =>
                 {
-                    foreach (var page in Enumerable.Reverse(_shown))
-                        ((IPageController)page).SendDisappearing();
-                    _shown.Clear();
+                    _pages.HideAll();
                     Application.Current?.SendSleep();
                     Application.ClearCurrent();
                 });
@@ -349,6 +343,8 @@ namespace Phone
             {
                 if (n < 1 || n > _usables.Count)
                     throw new ArgumentException("There is no [" + n + "] to " + command + ".");
+                if (!((VisualElement)_usables[n - 1].Element).IsEnabled)
+                    throw new ArgumentException("[" + n + "] is disabled.");
                 action(_usables[n - 1].Element, _usables[n - 1]);
             });
         }
@@ -407,7 +403,7 @@ namespace Phone
             return _ui.Invoke(() =>
             {
                 var reader = new ScreenReader();
-                var top = TopPage();
+                var top = PageWatcher.TopPage();
                 var text = new StringBuilder("== " + top?.Title + " ==\n");
                 if (top != null)
                     reader.Read(top);
@@ -433,82 +429,6 @@ namespace Phone
                 }
                 return text.ToString();
             });
-        }
-
-        /// <summary>
-        /// The page the user sees: the top modal page, else MainPage, going down through
-        /// navigation stacks and the side menu (its menu page while it is open).
-        /// </summary>
-        private static Page TopPage()
-        {
-            var main = Application.Current?.MainPage;
-            var modals = main?.Navigation.ModalStack;
-            var page = modals != null && modals.Count > 0 ? modals[modals.Count - 1] : main;
-            while (true)
-            {
-                if (page is NavigationPage navigation && navigation.CurrentPage != null)
-                    page = navigation.CurrentPage;
-                else if (page is FlyoutPage flyout)
-                    page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
-                else if (page is MultiPage<Page> tabs && tabs.CurrentPage != null)
-                    page = tabs.CurrentPage;
-                else
-                    return page;
-            }
-        }
-
-        /// <summary>
-        /// The pages on screen, outermost first: the top modal page or MainPage, with the current
-        /// page of each navigation stack and both parts of a side-menu page.
-        /// </summary>
-        private static List<Page> ShownPages()
-        {
-            var pages = new List<Page>();
-            var main = Application.Current?.MainPage;
-            var modals = main?.Navigation.ModalStack;
-            AddShown(modals != null && modals.Count > 0 ? modals[modals.Count - 1] : main, pages);
-            return pages;
-        }
-
-        private static void AddShown(Page page, List<Page> pages)
-        {
-            if (page == null)
-                return;
-            pages.Add(page);
-            if (page is NavigationPage navigation)
-                AddShown(navigation.CurrentPage, pages);
-            else if (page is FlyoutPage flyout)
-            {
-                AddShown(flyout.Flyout, pages);
-                AddShown(flyout.Detail, pages);
-            }
-            else if (page is MultiPage<Page> tabs)
-                AddShown(tabs.CurrentPage, pages);
-        }
-
-        /// <summary>
-        /// After each piece of UI work: when the pages on screen changed, the ones that left get
-        /// Disappearing, the new ones are platform-enabled (so their alerts reach the phone) and
-        /// get Appearing, as Android's renderers do.
-        /// </summary>
-        private void TrackPages()
-        {
-            for (int round = 0; round < 10; round++)
-            {
-                var now = ShownPages();
-                if (now.SequenceEqual(_shown))
-                    return;
-                var before = _shown;
-                _shown = now;
-                foreach (var page in Enumerable.Reverse(before).Where(p => !now.Contains(p)))
-                    ((IPageController)page).SendDisappearing();
-                foreach (var page in now.Where(p => !before.Contains(p)))
-                {
-                    if (!page.IsPlatformEnabled)
-                        IsPlatformEnabled.SetValue(page, true);
-                    ((IPageController)page).SendAppearing();
-                }
-            }
         }
 
         private static void Toggle(Element element)

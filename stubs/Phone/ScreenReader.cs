@@ -46,6 +46,12 @@ namespace Phone
 
         public List<Usable> Usables { get; } = new List<Usable>();
 
+        /// <summary>
+        /// The texts of the row being read, added to the lines of usable elements inside it
+        /// ("@ row texts"), so they can be found by the row they are in.
+        /// </summary>
+        private string _row;
+
         public void Read(Element element) => Walk(element, false);
 
         /// <summary>
@@ -63,7 +69,7 @@ namespace Phone
                     foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                         tap.SendTapped(view);
                 });
-                WalkChildren(view, true);
+                WalkRow(view, Texts(view));
                 return;
             }
             switch (element)
@@ -119,9 +125,20 @@ namespace Phone
                 Walk(child, inRow);
         }
 
+        /// <summary>
+        /// Reads the usable elements inside a row or tappable element whose line shows texts.
+        /// </summary>
+        private void WalkRow(Element row, string texts)
+        {
+            var outer = _row;
+            _row = outer ?? texts;
+            WalkChildren(row, true);
+            _row = outer;
+        }
+
         private void Use(VisualElement element, string line, Action tap = null)
         {
-            Usables.Add(new Usable(line + (element.IsEnabled ? "" : " (disabled)"), element, tap));
+            Usables.Add(new Usable(line + (element.IsEnabled ? "" : " (disabled)") + (_row != null ? " @ " + _row : ""), element, tap));
             Lines.Add("[" + Usables.Count + "] " + Usables[Usables.Count - 1].Line);
         }
 
@@ -145,7 +162,7 @@ namespace Phone
                 var text = cell is TextCell textCell ? textCell.Text + " | " + textCell.Detail : cell is ViewCell viewCell ? Texts(viewCell.View) : "";
                 Use(list, "row " + text, () => list.NotifyRowTapped(index, cell));
                 if (cell is ViewCell rowCell && rowCell.View != null)
-                    Walk(rowCell.View, true);
+                    WalkRow(rowCell.View, text);
             }
         }
 
@@ -168,7 +185,7 @@ namespace Phone
                     if (list.FlowItemTappedCommand != null)
                     {
                         Use(list, "row " + Texts(column), () => list.FlowItemTap(column.BindingContext));
-                        WalkChildren(column, true);
+                        WalkRow(column, Texts(column));
                     }
                     else if (inRow || HasTapGesture(column))
                     {
@@ -177,7 +194,7 @@ namespace Phone
                     else
                     {
                         Lines.Add("- " + Texts(column));
-                        WalkChildren(column, true);
+                        WalkRow(column, Texts(column));
                     }
                 }
             }

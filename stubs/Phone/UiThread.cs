@@ -157,8 +157,14 @@ namespace Phone
         /// </summary>
         public static void ListenToHttp()
         {
-            if (Interlocked.Exchange(ref _listening, 1) == 0)
-                DiagnosticListener.AllListeners.Subscribe(new ListenerObserver());
+            if (Interlocked.Exchange(ref _listening, 1) != 0)
+                return;
+            DiagnosticListener.AllListeners.Subscribe(new ListenerObserver());
+            // HttpClient creates its listener on the first request, too late to see that one:
+            // create it now.
+            var handler = typeof(System.Net.Http.HttpClient).Assembly.GetType("System.Net.Http.DiagnosticsHandler");
+            if (handler != null)
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(handler.TypeHandle);
         }
 
         private sealed class ListenerObserver : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
