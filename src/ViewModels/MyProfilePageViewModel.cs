@@ -300,7 +300,7 @@ namespace HRMSApp.ViewModels
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "PT Application", Description = ProfileDetail.PTApplication == null ? "-" : ((bool)ProfileDetail.PTApplication ? "Yes" : "No") });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Branch", Description = ProfileDetail.BranchName });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "GRADE", Description = ProfileDetail.Grade });
-                MasterDetailsList.Add(new ProfileDisplayModel { Title = "Department :  Research & Development", Description = ProfileDetail.Department });
+                MasterDetailsList.Add(new ProfileDisplayModel { Title = "Department", Description = ProfileDetail.Department });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Designation", Description = ProfileDetail.Designation });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Division", Description = ProfileDetail.Division });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Project", Description = ProfileDetail.Project });

@@ -1,0 +1,223 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace HRMSApp.Tests
+{
+    /// <summary>
+    /// The dashboard tiles, the side menu and the information screens they open: my profile,
+    /// birthdays, holidays, announcements, news, guidelines and newsletters.
+    /// </summary>
+    public class DashboardTests
+    {
+        private static readonly string[] AllTiles = { "MY PROFILE", "HOLIDAY's", "PAYSLIP", "PUNCH ATTENDANCE", "PHOTO ATTENDANCE", "LEAVE APPLICATION", "MISSED PUNCH APPLICATION", "DAILY ATTENDANCE", "REGISTER LOCATION" };
+        private static readonly string[] TileScreens = { "MY PROFILE", "Holiday", "PAY SLIP", "PUNCH ATTENDANCE", "PHOTO ATTENDANCE", "LEAVE APPLICATION", "MISS PUNCH APPLICATION", "Daily Attendance", "REGISTER LOCATION" };
+
+        [Fact]
+        public void TilesFollowTheUsersRightsAndOpenTheirScreens()
+        {
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                var screen = session.Login("rverma", "Rahul@123");
+                Assert.Equal(AllTiles, Tiles(screen));
+                for (int i = 0; i < AllTiles.Length; i++)
+                {
+                    Assert.Contains("== " + TileScreens[i] + " ==", phone.Tap(phone.Find("tap " + AllTiles[i])));
+                    Assert.Contains("== DASHBOARD ==", phone.Back());
+                }
+
+                // After logout the next user gets tiles and menu items by their own rights.
+                phone.Menu();
+                phone.Tap(phone.Find("tap LOGOUT"));
+                screen = session.Login("pnair", "Priya@123");
+                Assert.Equal(new[] { "MY PROFILE", "HOLIDAY's", "PAYSLIP", "DAILY ATTENDANCE" }, Tiles(screen));
+                screen = phone.Menu();
+                Assert.DoesNotContain("LEAVE APPLICATION", screen);
+                Assert.DoesNotContain("MISSED PUNCH", screen);
+                Assert.Contains("tap DAILY ATTENDANCE", screen);
+            }
+        }
+
+        [Fact]
+        public void EachMenuItemReachesItsScreen()
+        {
+            var items = new[]
+            {
+                ("MY PROFILE", "MY PROFILE"), ("BIRTHDAY", "Birthday"), ("HOLIDAY", "Holiday"), ("GUIDELINES", "Guide Lines"),
+                ("ANNOUNCEMENT", "Announcements"), ("NEWS", "News"), ("NEWSLETTER", "News Letter"), ("PAYSLIP", "PAY SLIP"),
+                ("LEAVE APPLICATION", "LEAVE APPLICATION"), ("MISSED PUNCH APLLICATION", "MISS PUNCH APPLICATION"), ("DAILY ATTENDANCE", "Daily Attendance")
+            };
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                session.Login("rverma", "Rahul@123");
+                foreach (var (item, title) in items)
+                {
+                    var menu = phone.Menu();
+                    Assert.Contains("tap " + item, menu);
+                    Assert.Contains("== " + title + " ==", phone.Tap(Item(menu, item)));
+                    phone.Back();
+                }
+            }
+        }
+
+        [Fact]
+        public void MyProfileTabsSwitchTheSectionAndADocumentOpensItsFile()
+        {
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                session.Login("rverma", "Rahul@123");
+                var screen = phone.Tap(phone.Find("tap MY PROFILE"));
+                Assert.Equal("Information Technology", After(screen, "Department"));
+                Assert.Equal("Senior Software Engineer", After(screen, "Designation"));
+
+                screen = phone.Tap(phone.Find("tap PERSONAL DETAILS"));
+                Assert.Equal("Flat 12, Gokul Dham", After(screen, "Present Address"));
+                Assert.DoesNotContain("Emp-code", screen);
+
+                phone.Tap(phone.Find("tap DOCUMENT ATTACHMENT"));
+                screen = phone.Tap(phone.Find("tap Degree Certificate"));
+                Assert.Matches(@"-- opened: http://127\.0\.0\.1:\d+/files/rverma-degree-certificate\.pdf", screen);
+            }
+        }
+
+        [Fact]
+        public void ListsShowTheDataFilesItems()
+        {
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                session.Login("rverma", "Rahul@123");
+
+                // The server lists birthdays by employee; the app puts the nearest first.
+                var screen = Open(phone, "BIRTHDAY");
+                Assert.True(screen.IndexOf("- Karan Mehta |") < screen.IndexOf("- Priya Nair |"), screen);
+                Assert.Contains("- Priya Nair |", screen);
+
+                int year = DateTime.Today.Year;
+                screen = Open(phone, "HOLIDAY");
+                Assert.Contains("- 1 | 01-01-" + year + " | New Year's Day", screen);
+                Assert.Contains("| 25-12-" + year + " | Christmas", screen);
+                Assert.DoesNotContain("25-12-" + (year - 1), screen);
+
+                screen = Open(phone, "ANNOUNCEMENT");
+                Assert.Contains("- Quarterly town hall | " + DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " | All employees", screen);
+                InOrder(screen, "Quarterly town hall", "New cafeteria timings", "Health check-up camp");
+
+                screen = Open(phone, "NEWS");
+                Assert.Contains("- Acme wins export award | " + DateTime.Today.AddDays(-2).ToString("dd/MM/yyyy") + " | Acme Industries", screen);
+                InOrder(screen, "Acme wins export award", "New warehouse in Bhiwandi", "Mobile HRMS app launched");
+            }
+        }
+
+        [Fact]
+        public void GuidelinesAndNewslettersOpenTheTappedFile()
+        {
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                session.Login("pnair", "Priya@123");
+
+                var screen = Open(phone, "GUIDELINES");
+                Assert.Contains("tap 1 | Leave policy", screen);
+                screen = phone.Tap(phone.Find("Code of conduct"));
+                Assert.Matches(@"-- opened: http://127\.0\.0\.1:\d+/files/code-of-conduct\.pdf", screen);
+
+                screen = Open(phone, "NEWSLETTER");
+                Assert.Contains("tap 1 | Acme Times: Autumn edition", screen);
+                screen = phone.Tap(phone.Find("Winter edition"));
+                Assert.Matches(@"-- opened: http://127\.0\.0\.1:\d+/files/acme-times-winter\.pdf", screen);
+            }
+        }
+
+        [Fact]
+        public void ListsShowNoDataFoundWhenTheServerAnswersNothing()
+        {
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                session.Login("rverma", "Rahul@123");
+                // A token the server no longer accepts: every list call is refused without data.
+                HRMSApp.Assets.Helpers.Settings.ServiceToken = "expired";
+                foreach (var item in new[] { "BIRTHDAY", "HOLIDAY", "GUIDELINES", "ANNOUNCEMENT", "NEWS", "NEWSLETTER" })
+                {
+                    var screen = Open(phone, item);
+                    Assert.Contains("No Data Found", screen);
+                    Assert.DoesNotContain("\n- ", screen);
+                    Assert.DoesNotContain("tap 1 |", screen);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheDashboardKeepsTheApproverForNewApplications()
+        {
+            using (var session = new AppSession())
+            {
+                var phone = session.Phone;
+                session.Login("rverma", "Rahul@123");
+                Assert.Equal("Anita Sharma", After(NewLeaveApplication(phone), "Approver"));
+
+                // Anita has no approver: her dashboard replaces the one kept for Rahul.
+                phone.Menu();
+                phone.Tap(phone.Find("tap LOGOUT"));
+                session.Login("asharma", "Anita@123");
+                Assert.DoesNotContain("Anita Sharma", NewLeaveApplication(phone));
+            }
+        }
+
+        private static string NewLeaveApplication(Phone.Handset phone)
+        {
+            phone.Tap(phone.Find("tap LEAVE APPLICATION"));
+            phone.Tap(phone.Find("tap MY APPLICATION"));
+            phone.Tap(phone.Find("button New Application"));
+            return phone.WaitFor("== NEW APPLICATION ==");
+        }
+
+        /// <summary>
+        /// Opens a side-menu item and returns its screen, going back to the dashboard first so
+        /// that the pages do not pile up.
+        /// </summary>
+        private static string Open(Phone.Handset phone, string item)
+        {
+            if (!phone.Screen().Contains("== DASHBOARD =="))
+                phone.Back();
+            return phone.Tap(Item(phone.Menu(), item));
+        }
+
+        private static int Item(string menu, string item)
+        {
+            var line = Lines(menu).First(l => l.EndsWith("] tap " + item));
+            return int.Parse(line.Substring(1, line.IndexOf(']') - 1));
+        }
+
+        private static string[] Tiles(string screen)
+        {
+            return Lines(screen).Where(l => l.StartsWith("[") && l.Contains("] tap ")).Select(l => l.Substring(l.IndexOf("] tap ") + 6)).ToArray();
+        }
+
+        /// <summary>
+        /// The line after the last line equal to label: a label's value on the screen.
+        /// </summary>
+        private static string After(string screen, string label)
+        {
+            var lines = Lines(screen);
+            int i = Array.LastIndexOf(lines, label);
+            Assert.True(i >= 0 && i + 1 < lines.Length, label + " not on\n" + screen);
+            return lines[i + 1];
+        }
+
+        private static void InOrder(string screen, params string[] texts)
+        {
+            var at = texts.Select(t => screen.IndexOf("- " + t + " |")).ToArray();
+            Assert.True(at[0] >= 0 && at.Zip(at.Skip(1), (a, b) => a < b).All(x => x), screen);
+        }
+
+        private static string[] Lines(string screen)
+        {
+            return screen.Replace("\r", "").Split('\n');
+        }
+    }
+}
