@@ -16,11 +16,7 @@ namespace DLToolkit.Forms.Controls
     public enum FlowColumnExpand
     {
         None,
-        First,
-        Last,
-        Proportional,
-        ProportionalFirst,
-        ProportionalLast
+        Proportional
     }
 
     /// <summary>

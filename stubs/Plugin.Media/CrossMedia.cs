@@ -1,7 +1,6 @@
 // Stand-in for the Plugin.Media package (the camera), which the registry does not serve.
 // Only what the app calls: take a photo. The camera is the phone stand-in, which hands over the
 // picture file to return through NextPhotoFile.
-using System;
 using System.IO;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;
@@ -21,14 +20,9 @@ namespace Plugin.Media
         /// </summary>
         public static string NextPhotoFile { get; set; }
 
-        /// <summary>
-        /// Whether the host has a camera.
-        /// </summary>
-        public static bool CameraAvailable { get; set; } = true;
-
         private class HostMedia : IMedia
         {
-            public bool IsCameraAvailable => CameraAvailable;
+            public bool IsCameraAvailable => true;
 
             public Task<bool> Initialize()
             {
@@ -68,15 +62,12 @@ namespace Plugin.Media.Abstractions
     /// </summary>
     public class StoreCameraMediaOptions
     {
-        public string Directory { get; set; }
-
-        public string Name { get; set; }
     }
 
     /// <summary>
     /// A taken photo: its file, readable as a stream.
     /// </summary>
-    public class MediaFile : IDisposable
+    public class MediaFile
     {
         public MediaFile(string path)
         {
@@ -91,10 +82,6 @@ namespace Plugin.Media.Abstractions
         public Stream GetStream()
         {
             return File.OpenRead(Path);
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

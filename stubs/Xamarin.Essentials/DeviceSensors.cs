@@ -1,7 +1,6 @@
 // Stand-in for the device parts of Xamarin.Essentials (Geolocation, Connectivity): the registry's
 // package has no implementation for this machine. The phone stand-in is the device: it sets the
 // position (SetPosition, ClearPosition) and whether the network is on (SetNetworkAccess).
-using System;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -12,59 +11,15 @@ namespace Xamarin.Essentials
     /// </summary>
     public class Location
     {
-        public Location()
-        {
-        }
-
         public Location(double latitude, double longitude)
         {
             Latitude = latitude;
             Longitude = longitude;
-            Timestamp = DateTimeOffset.UtcNow;
         }
 
         public double Latitude { get; set; }
 
         public double Longitude { get; set; }
-
-        public DateTimeOffset Timestamp { get; set; }
-
-        public double? Accuracy { get; set; }
-    }
-
-    public enum GeolocationAccuracy
-    {
-        Default,
-        Lowest,
-        Low,
-        Medium,
-        High,
-        Best
-    }
-
-    /// <summary>
-    /// How precise and how quick a position request must be. The device answers at once.
-    /// </summary>
-    public class GeolocationRequest
-    {
-        public GeolocationRequest()
-        {
-        }
-
-        public GeolocationRequest(GeolocationAccuracy accuracy)
-        {
-            DesiredAccuracy = accuracy;
-        }
-
-        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
-        {
-            DesiredAccuracy = accuracy;
-            Timeout = timeout;
-        }
-
-        public GeolocationAccuracy DesiredAccuracy { get; set; }
-
-        public TimeSpan Timeout { get; set; }
     }
 
     /// <summary>
@@ -90,13 +45,7 @@ namespace Xamarin.Essentials
             Volatile.Write(ref _position, null);
         }
 
-        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(Current());
-
         public static Task<Location> GetLocationAsync() => Task.FromResult(Current());
-
-        public static Task<Location> GetLocationAsync(GeolocationRequest request) => Task.FromResult(Current());
-
-        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken) => Task.FromResult(Current());
 
         /// <summary>
         /// A copy, so a caller's changes don't move the device.
@@ -117,16 +66,6 @@ namespace Xamarin.Essentials
         Internet
     }
 
-    public class ConnectivityChangedEventArgs : EventArgs
-    {
-        public ConnectivityChangedEventArgs(NetworkAccess access)
-        {
-            NetworkAccess = access;
-        }
-
-        public NetworkAccess NetworkAccess { get; }
-    }
-
     /// <summary>
     /// Whether the device can reach the internet; on until the host turns it off.
     /// </summary>
@@ -136,17 +75,12 @@ namespace Xamarin.Essentials
 
         public static NetworkAccess NetworkAccess => _networkAccess;
 
-        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
-
         /// <summary>
         /// The host turns the network on or off.
         /// </summary>
         public static void SetNetworkAccess(NetworkAccess access)
         {
-            if (_networkAccess == access)
-                return;
             _networkAccess = access;
-            ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access));
         }
     }
 }

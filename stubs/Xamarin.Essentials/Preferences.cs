@@ -25,12 +25,6 @@ namespace Xamarin.Essentials
 
         private static string FilePath => Path.Combine(DataFolder, "preferences.txt");
 
-        public static bool ContainsKey(string key)
-        {
-            lock (_lock)
-                return Load().ContainsKey(key);
-        }
-
         public static void Remove(string key)
         {
             lock (_lock)
@@ -41,31 +35,17 @@ namespace Xamarin.Essentials
             }
         }
 
-        public static void Clear()
-        {
-            lock (_lock)
-                Save(new Dictionary<string, string>());
-        }
-
         public static string Get(string key, string defaultValue) => Read(key, defaultValue, s => s);
 
         public static int Get(string key, int defaultValue) => Read(key, defaultValue, s => int.Parse(s, CultureInfo.InvariantCulture));
 
         public static bool Get(string key, bool defaultValue) => Read(key, defaultValue, bool.Parse);
 
-        public static long Get(string key, long defaultValue) => Read(key, defaultValue, s => long.Parse(s, CultureInfo.InvariantCulture));
-
-        public static double Get(string key, double defaultValue) => Read(key, defaultValue, s => double.Parse(s, CultureInfo.InvariantCulture));
-
         public static void Set(string key, string value) => Write(key, value);
 
         public static void Set(string key, int value) => Write(key, value.ToString(CultureInfo.InvariantCulture));
 
         public static void Set(string key, bool value) => Write(key, value.ToString());
-
-        public static void Set(string key, long value) => Write(key, value.ToString(CultureInfo.InvariantCulture));
-
-        public static void Set(string key, double value) => Write(key, value.ToString("R", CultureInfo.InvariantCulture));
 
         private static T Read<T>(string key, T defaultValue, Func<string, T> parse)
         {
