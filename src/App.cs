@@ -31,7 +31,7 @@ namespace HRMSApp
         private static IContainer BuildContainer()
         {
             var builder = new ContainerBuilder();
-            builder.RegisterType<CustomProxy>().AsSelf();
+            builder.RegisterType<CustomProxy>();
             builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
             builder.RegisterType<AppUtility>().As<IAppUtility>();
 
@@ -82,7 +82,6 @@ namespace HRMSApp
             Resources["FontSize16"] = 16d;
             Resources["FontSize20"] = 20d;
 
-            Resources["Default"] = new Style(typeof(StackLayout));
             Resources["BlackLabel"] = LabelStyle(Color.Black, FontAttributes.None);
             Resources["BlackBoldLabel"] = LabelStyle(Color.Black, FontAttributes.Bold);
             Resources["WhiteLabel"] = LabelStyle(Color.White, FontAttributes.None);
@@ -121,11 +120,6 @@ namespace HRMSApp
                     new Setter { Property = Button.TextColorProperty, Value = blue }
                 }
             };
-            Resources["LoginEntryStyle"] = new Style(typeof(Entry));
-            Resources["PickerStyle"] = new Style(typeof(Picker));
-            Resources["BlackPickerStyle"] = new Style(typeof(Picker));
-            // Used on date pickers and on editors alike.
-            Resources["DatePickerStyle"] = new Style(typeof(View));
         }
 
         private static Style LabelStyle(Color textColor, FontAttributes fontAttributes)

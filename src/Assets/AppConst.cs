@@ -12,9 +12,14 @@ namespace HRMSApp.Assets
         /// Where the company lookup goes: the environment variable HRMS_SERVER when set, read on
         /// every lookup.
         /// </summary>
-        public static string CompanyLookupBaseUrl => string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HRMS_SERVER"))
-            ? "http://127.0.0.1:5080/"
-            : Environment.GetEnvironmentVariable("HRMS_SERVER");
+        public static string CompanyLookupBaseUrl
+        {
+            get
+            {
+                var url = Environment.GetEnvironmentVariable("HRMS_SERVER");
+                return string.IsNullOrEmpty(url) ? "http://127.0.0.1:5080/" : url;
+            }
+        }
 
         public const string GetCompanyUrl = "api/Company/GetServerUrl";
         public const string EmployeeLoginUrl = "api/Account/Login";

@@ -1,10 +1,18 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using HRMSApp.Assets.Controls;
+using HRMSApp.Models;
 using HRMSApp.Pages.Base;
+using HRMSApp.Services;
+using Plugin.Media;
+using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace HRMSApp.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewApplicationPage : CustomPage
     {
         public NewApplicationPage()

@@ -26,15 +26,6 @@ namespace HRMSApp.ViewModels
     {
         #region Properties
         private bool _isPhotoPunch;
-        public bool IsPhotoPunch
-        {
-            get => _isPhotoPunch;
-            set
-            {
-                _isPhotoPunch = value;
-                OnPropertyChanged(nameof(IsPhotoPunch));
-            }
-        }
 
         /// <summary>
         /// The last position read from the device, or null when none was available. The punch is
@@ -48,19 +39,14 @@ namespace HRMSApp.ViewModels
             {
                 _location = value;
                 OnPropertyChanged(nameof(Location));
-            }
-        }
-
-        private List<Location> _customPinsList = new List<Location>();
-        public List<Location> CustomPinsList
-        {
-            get => _customPinsList;
-            set
-            {
-                _customPinsList = value;
                 OnPropertyChanged(nameof(CustomPinsList));
             }
         }
+
+        /// <summary>
+        /// The map's one pin, at Location.
+        /// </summary>
+        public List<Location> CustomPinsList => Location == null ? new List<Location>() : new List<Location> { Location };
 
         private string _address;
         public string Address
@@ -81,22 +67,14 @@ namespace HRMSApp.ViewModels
             {
                 _punchDateTime = value;
                 OnPropertyChanged(nameof(PunchDateTime));
+                OnPropertyChanged(nameof(PunchAttendanceTime));
             }
         }
 
         /// <summary>
         /// Already formatted text, since the page binds it without a StringFormat.
         /// </summary>
-        private string _punchAttendanceTime;
-        public string PunchAttendanceTime
-        {
-            get => _punchAttendanceTime;
-            set
-            {
-                _punchAttendanceTime = value;
-                OnPropertyChanged(nameof(PunchAttendanceTime));
-            }
-        }
+        public string PunchAttendanceTime => PunchDateTime.ToString("HH:mm:ss");
 
         private List<PunchDetails> _lastPunches = new List<PunchDetails>();
         public List<PunchDetails> LastPunches
@@ -137,8 +115,8 @@ namespace HRMSApp.ViewModels
         {
             base.Init(args);
             var values = args as IDictionary<string, object>;
-            IsPhotoPunch = values != null && values.ContainsKey("IsPhotoPunch") && values["IsPhotoPunch"] is bool isPhoto && isPhoto;
-            Title = IsPhotoPunch ? "PHOTO ATTENDANCE" : "PUNCH ATTENDANCE";
+            _isPhotoPunch = values != null && values.ContainsKey("IsPhotoPunch") && values["IsPhotoPunch"] is bool isPhoto && isPhoto;
+            Title = _isPhotoPunch ? "PHOTO ATTENDANCE" : "PUNCH ATTENDANCE";
         }
 
         /// <summary>
@@ -153,8 +131,9 @@ namespace HRMSApp.ViewModels
 
         /// <summary>
         /// Reads the device position, shows it as the only pin and asks the HR server for the
-        /// address at that point. The date and time shown are the moment of the reading. Without a
-        /// position the location and pin are cleared and the address is left as it was.
+        /// address at that point (none when the lookup fails). The date and time shown are the moment
+        /// of the reading. Without a position the location and pin are cleared and the address is
+        /// left as it was.
         /// </summary>
         public async Task RefreshLocation()
         {
@@ -164,15 +143,12 @@ namespace HRMSApp.ViewModels
                 {
                     var position = await Geolocation.GetLocationAsync();
                     PunchDateTime = DateTime.Now;
-                    PunchAttendanceTime = PunchDateTime.ToString("HH:mm:ss");
                     if (position == null)
                     {
                         Location = null;
-                        CustomPinsList = new List<Location>();
                         return;
                     }
                     Location = new Location { lat = position.Latitude, lng = position.Longitude };
-                    CustomPinsList = new List<Location> { Location };
 
                     // The coordinates go as invariant strings, so the decimal separator is always
                     // a dot whatever the device culture.
@@ -183,10 +159,7 @@ namespace HRMSApp.ViewModels
                         latitude = position.Latitude.ToString(CultureInfo.InvariantCulture),
                         longitude = position.Longitude.ToString(CultureInfo.InvariantCulture)
                     });
-                    if (response != null && response.Result)
-                    {
-                        Address = response.location;
-                    }
+                    Address = response != null && response.Result ? response.location : null;
                 }
             }
             catch (Exception)
@@ -235,7 +208,7 @@ namespace HRMSApp.ViewModels
                 }
 
                 MediaFile file = null;
-                if (IsPhotoPunch)
+                if (_isPhotoPunch)
                 {
                     await CrossMedia.Current.Initialize();
                     if (!CrossMedia.Current.IsCameraAvailable)

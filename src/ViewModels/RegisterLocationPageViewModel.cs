@@ -32,19 +32,14 @@ namespace HRMSApp.ViewModels
             {
                 _location = value;
                 OnPropertyChanged(nameof(Location));
-            }
-        }
-
-        private List<Location> _customPinsList = new List<Location>();
-        public List<Location> CustomPinsList
-        {
-            get => _customPinsList;
-            set
-            {
-                _customPinsList = value;
                 OnPropertyChanged(nameof(CustomPinsList));
             }
         }
+
+        /// <summary>
+        /// The map's one pin, at Location.
+        /// </summary>
+        public List<Location> CustomPinsList => Location == null ? new List<Location>() : new List<Location> { Location };
 
         private string _address;
         public string Address
@@ -65,22 +60,14 @@ namespace HRMSApp.ViewModels
             {
                 _punchDateTime = value;
                 OnPropertyChanged(nameof(PunchDateTime));
+                OnPropertyChanged(nameof(PunchAttendanceTime));
             }
         }
 
         /// <summary>
         /// A DateTime, since the page formats it with {0:hh:mm:ss}.
         /// </summary>
-        private DateTime _punchAttendanceTime = DateTime.Now;
-        public DateTime PunchAttendanceTime
-        {
-            get => _punchAttendanceTime;
-            set
-            {
-                _punchAttendanceTime = value;
-                OnPropertyChanged(nameof(PunchAttendanceTime));
-            }
-        }
+        public DateTime PunchAttendanceTime => PunchDateTime;
         #endregion
 
         #region Commands
@@ -126,15 +113,12 @@ namespace HRMSApp.ViewModels
                 {
                     var position = await Geolocation.GetLocationAsync();
                     PunchDateTime = DateTime.Now;
-                    PunchAttendanceTime = PunchDateTime;
                     if (position == null)
                     {
                         Location = null;
-                        CustomPinsList = new List<Location>();
                         return;
                     }
                     Location = new Location { lat = position.Latitude, lng = position.Longitude };
-                    CustomPinsList = new List<Location> { Location };
 
                     // Invariant strings, so the decimal separator is a dot on every device.
                     var response = await CustomProxy.GetAddressesByLatLongCustomAPI(new GetLocationRequestModel
@@ -144,10 +128,7 @@ namespace HRMSApp.ViewModels
                         latitude = position.Latitude.ToString(CultureInfo.InvariantCulture),
                         longitude = position.Longitude.ToString(CultureInfo.InvariantCulture)
                     });
-                    if (response != null && response.Result)
-                    {
-                        Address = response.location;
-                    }
+                    Address = response != null && response.Result ? response.location : null;
                 }
             }
             catch (Exception)

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using HRMSApp.Models;
 using Xamarin.Forms;
 
 namespace HRMSApp.Assets.Controls
@@ -12,10 +13,6 @@ namespace HRMSApp.Assets.Controls
     {
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(HorizontalList),
-                propertyChanged: (bindable, oldValue, newValue) => ((HorizontalList)bindable).BuildItems());
-
-        public static readonly BindableProperty ItemTemplateProperty =
-            BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(HorizontalList),
                 propertyChanged: (bindable, oldValue, newValue) => ((HorizontalList)bindable).BuildItems());
 
         private readonly StackLayout _itemsLayout = new StackLayout { Spacing = 0 };
@@ -31,11 +28,10 @@ namespace HRMSApp.Assets.Controls
             set => SetValue(ItemsSourceProperty, value);
         }
 
-        public DataTemplate ItemTemplate
-        {
-            get => (DataTemplate)GetValue(ItemTemplateProperty);
-            set => SetValue(ItemTemplateProperty, value);
-        }
+        /// <summary>
+        /// Set once in XAML, before ItemsSource is bound.
+        /// </summary>
+        public DataTemplate ItemTemplate { get; set; }
 
         public StackOrientation ListOrientation
         {
@@ -53,8 +49,7 @@ namespace HRMSApp.Assets.Controls
         /// </summary>
         public void ScrollToSelectedItem()
         {
-            var selectedView = _itemsLayout.Children.FirstOrDefault(v =>
-                v.BindingContext?.GetType().GetProperty("IsSelected")?.GetValue(v.BindingContext) is bool isSelected && isSelected);
+            var selectedView = _itemsLayout.Children.FirstOrDefault(v => v.BindingContext is TabsModel tab && tab.IsSelected);
             if (selectedView != null)
                 ScrollToAsync(selectedView, ScrollToPosition.MakeVisible, false);
         }
@@ -67,10 +62,7 @@ namespace HRMSApp.Assets.Controls
 
             foreach (var item in ItemsSource)
             {
-                var content = ItemTemplate.CreateContent();
-                var view = content as View ?? (content as ViewCell)?.View;
-                if (view == null)
-                    continue;
+                var view = (View)ItemTemplate.CreateContent();
                 view.BindingContext = item;
                 _itemsLayout.Children.Add(view);
             }

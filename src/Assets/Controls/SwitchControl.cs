@@ -3,7 +3,8 @@ using Xamarin.Forms;
 namespace HRMSApp.Assets.Controls
 {
     /// <summary>
-    /// A check box drawn with two images. IsActive follows the switch state both ways.
+    /// The two-image check box as a Switch: IsActive follows IsToggled both ways. The two image
+    /// names are kept, not drawn.
     /// </summary>
     public class SwitchControl : Switch
     {

@@ -5,8 +5,8 @@ using HRMSApp.ViewModels.Base;
 namespace HRMSApp.Services.AppServices
 {
     /// <summary>
-    /// Moves between pages by view model type. Each call finds the page named after the view
-    /// model, binds it and runs Init before the page is shown.
+    /// Moves between pages by view model type. NavigateToAsync, SetMainViewModel and ShowPopup find
+    /// the page named after the view model, bind it and run Init before the page is shown.
     /// </summary>
     public interface INavigationService
     {

@@ -89,7 +89,7 @@ namespace HRMSApp.Services.AppServices
 
         public void CloseDrawerMenu()
         {
-            Device.InvokeOnMainThreadAsync(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 if (Application.Current.MainPage is FlyoutPage flyoutPage)
                     flyoutPage.IsPresented = false;
@@ -106,9 +106,6 @@ namespace HRMSApp.Services.AppServices
             var pageTypeName = viewModelType.FullName.Replace(".ViewModels.", ".Pages.");
             pageTypeName = pageTypeName.Substring(0, pageTypeName.Length - "ViewModel".Length);
             var pageType = viewModelType.Assembly.GetType(pageTypeName);
-            if (pageType == null)
-                throw new InvalidOperationException("No page " + pageTypeName + " for " + viewModelType.Name);
-
             var page = (Page)Activator.CreateInstance(pageType);
             page.BindingContext = viewModel;
             viewModel.Init(args);

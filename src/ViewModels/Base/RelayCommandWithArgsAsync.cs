@@ -12,22 +12,24 @@ namespace HRMSApp.ViewModels.Base
     public class RelayCommandWithArgsAsync<T> : ICommand
     {
         private readonly Func<T, Task> _execute;
-        private readonly Func<T, bool> _canExecute;
 
         /// <summary>
-        /// Never raised: whether the command can run is fixed when it is created.
+        /// Never raised: the command can always run.
         /// </summary>
         public event EventHandler CanExecuteChanged { add { } remove { } }
 
+        /// <summary>
+        /// The owner and canExecute are taken in the forms the view models pass them; no caller
+        /// gives a canExecute, so neither is kept.
+        /// </summary>
         public RelayCommandWithArgsAsync(Func<T, Task> execute, ViewModel owner = null, Func<T, bool> canExecute = null)
         {
             _execute = execute;
-            _canExecute = canExecute;
         }
 
         public bool CanExecute(object parameter)
         {
-            return _canExecute == null || _canExecute(Cast(parameter));
+            return true;
         }
 
         public async void Execute(object parameter)
