@@ -99,14 +99,7 @@ namespace HRMSApp.ViewModels
                         UserName = UserId.Value,
                         DOB = DateOfBirth.Date
                     });
-                    if (response != null && !string.IsNullOrEmpty(response.Messages))
-                        UserDialogs.Instance.Toast(response.Messages);
-                    else if (response != null && !string.IsNullOrEmpty(response.Message))
-                        UserDialogs.Instance.Toast(response.Message);
-                    else if (response != null && !string.IsNullOrEmpty(response.Data))
-                        UserDialogs.Instance.Toast(response.Data);
-                    else
-                        UserDialogs.Instance.Toast("Something went wrong!!!");
+                    ShowResponseMessage(response, string.IsNullOrEmpty(response?.Data) ? "Something went wrong!!!" : response.Data);
                 }
             }
             catch (Exception)

@@ -125,7 +125,7 @@ namespace HRMSApp.ViewModels
                     var serverResponse = await CustomProxy.GetServerURL(loginModel);
                     if (serverResponse == null || !serverResponse.Result || serverResponse.Data == null || serverResponse.Data.Count == 0)
                     {
-                        ShowFailure(serverResponse);
+                        ShowResponseMessage(serverResponse);
                         return;
                     }
                     Settings.ServiceBaseURL = serverResponse.Data[0].url;
@@ -133,7 +133,7 @@ namespace HRMSApp.ViewModels
                     var loginResponse = await CustomProxy.EmployeeLogin(loginModel);
                     if (loginResponse == null || !loginResponse.Result || loginResponse.Data == null)
                     {
-                        ShowFailure(loginResponse);
+                        ShowResponseMessage(loginResponse);
                         return;
                     }
                     Settings.ServiceToken = loginResponse.Access_Token;
@@ -149,19 +149,6 @@ namespace HRMSApp.ViewModels
             catch (Exception)
             {
             }
-        }
-
-        /// <summary>
-        /// Toasts Messages, else Message, else a generic failure text.
-        /// </summary>
-        private void ShowFailure(CommonResponse response)
-        {
-            if (response != null && !string.IsNullOrEmpty(response.Messages))
-                UserDialogs.Instance.Toast(response.Messages);
-            else if (response != null && !string.IsNullOrEmpty(response.Message))
-                UserDialogs.Instance.Toast(response.Message);
-            else
-                UserDialogs.Instance.Toast("Something went wrong!!!");
         }
 
         internal void AddValidations()

@@ -235,7 +235,7 @@ namespace HRMSApp.ViewModels
                         }
                         if (uploadResponse == null || !uploadResponse.Result || uploadResponse.Data == null)
                         {
-                            ShowFailure(uploadResponse);
+                            ShowResponseMessage(uploadResponse);
                             return;
                         }
                         photo = uploadResponse.Data.Photo;
@@ -260,26 +260,13 @@ namespace HRMSApp.ViewModels
                     }
                     else
                     {
-                        ShowFailure(response);
+                        ShowResponseMessage(response);
                     }
                 }
             }
             catch (Exception)
             {
             }
-        }
-
-        /// <summary>
-        /// Toasts Messages, else Message, else a generic failure text.
-        /// </summary>
-        private void ShowFailure(CommonResponse response)
-        {
-            if (response != null && !string.IsNullOrEmpty(response.Messages))
-                UserDialogs.Instance.Toast(response.Messages);
-            else if (response != null && !string.IsNullOrEmpty(response.Message))
-                UserDialogs.Instance.Toast(response.Message);
-            else
-                UserDialogs.Instance.Toast("Something went wrong!!!");
         }
         #endregion
     }

@@ -163,12 +163,8 @@ namespace HRMSApp.ViewModels
                     var response = await CustomProxy.RegisterLocation(request);
                     if (response != null && response.Result)
                         UserDialogs.Instance.Toast(response.data);
-                    else if (response != null && !string.IsNullOrEmpty(response.Messages))
-                        UserDialogs.Instance.Toast(response.Messages);
-                    else if (response != null && !string.IsNullOrEmpty(response.Message))
-                        UserDialogs.Instance.Toast(response.Message);
                     else
-                        UserDialogs.Instance.Toast("Something went wrong!!!");
+                        ShowResponseMessage(response);
                 }
             }
             catch (Exception)

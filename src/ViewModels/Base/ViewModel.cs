@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
+using HRMSApp.Models;
 using HRMSApp.Services.AppServices;
 using HRMSApp.Services.Data;
 using Xamarin.Essentials;
@@ -55,6 +56,19 @@ namespace HRMSApp.ViewModels.Base
 
             UserDialogs.Instance.Toast("No internet connection");
             return Task.FromResult(false);
+        }
+
+        /// <summary>
+        /// Toasts the server's Messages, else its Message, else the fallback text.
+        /// </summary>
+        protected void ShowResponseMessage(CommonResponse response, string fallback = "Something went wrong!!!")
+        {
+            if (response != null && !string.IsNullOrEmpty(response.Messages))
+                UserDialogs.Instance.Toast(response.Messages);
+            else if (response != null && !string.IsNullOrEmpty(response.Message))
+                UserDialogs.Instance.Toast(response.Message);
+            else
+                UserDialogs.Instance.Toast(fallback);
         }
     }
 }
