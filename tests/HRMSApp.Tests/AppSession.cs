@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Phone;
 using Xunit;
 
@@ -24,10 +26,12 @@ namespace HRMSApp.Tests
 
         public AppSession()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            // The server resolves its dates when it starts and the tests expect DateTime.Today, so
+            // a test does not start in the last minute of a day.
+            var left = DateTime.Today.AddDays(1) - DateTime.Now;
+            if (left < TimeSpan.FromMinutes(1))
+                Thread.Sleep(left + TimeSpan.FromSeconds(1));
+            int port = FreePort();
             _server = HrServer.Server.Start(port);
             Environment.SetEnvironmentVariable("HRMS_SERVER", "http://127.0.0.1:" + port + "/");
             _dataFolder = Path.Combine(Path.GetTempPath(), "hrms-phone-" + Guid.NewGuid().ToString("N"));
@@ -40,13 +44,13 @@ namespace HRMSApp.Tests
         /// </summary>
         public string Login(string userName, string password)
         {
-            EnterLogin(userName, password);
+            EnterLogin(Company, userName, password);
             return Phone.WaitFor("== DASHBOARD");
         }
 
-        public string EnterLogin(string userName, string password)
+        public string EnterLogin(string clientId, string userName, string password)
         {
-            Phone.Type(Phone.Find("entry Client ID"), Company);
+            Phone.Type(Phone.Find("entry Client ID"), clientId);
             Phone.Type(Phone.Find("entry User ID"), userName);
             Phone.Type(Phone.Find("entry Password"), password);
             return Phone.Tap(Phone.Find("button Login"));
@@ -60,6 +64,46 @@ namespace HRMSApp.Tests
             Phone.Dispose();
             Phone = Handset.Start(_dataFolder);
             return Phone.Screen();
+        }
+
+        /// <summary>
+        /// Logs out through the side menu and logs in as another user.
+        /// </summary>
+        public string Relogin(string userName, string password)
+        {
+            Phone.Menu();
+            Phone.Tap(Phone.Find("tap LOGOUT"));
+            Phone.WaitFor("Forgot password?");
+            return Login(userName, password);
+        }
+
+        /// <summary>
+        /// A local port that nothing listens on now.
+        /// </summary>
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Today plus offset days, as the phone's date pickers take it and the lists show it.
+        /// </summary>
+        public static string Day(int offset) => DateTime.Today.AddDays(offset).ToString("dd-MM-yyyy", CultureInfo.InvariantCulture);
+
+        public static string[] Lines(string screen) => screen.Replace("\r", "").Split('\n');
+
+        /// <summary>
+        /// The line after the last line equal to label: a label's value on the screen, or null.
+        /// </summary>
+        public static string After(string screen, string label)
+        {
+            var lines = Lines(screen);
+            int i = Array.LastIndexOf(lines, label);
+            return i >= 0 && i + 1 < lines.Length ? lines[i + 1] : null;
         }
 
         public void Dispose()

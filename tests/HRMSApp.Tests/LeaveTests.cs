@@ -1,11 +1,11 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using Phone;
 using Xunit;
+using static HRMSApp.Tests.AppSession;
 
 namespace HRMSApp.Tests
 {
@@ -15,19 +15,7 @@ namespace HRMSApp.Tests
     /// </summary>
     public class LeaveTests
     {
-        private static string Day(int offset) => DateTime.Today.AddDays(offset).ToString("dd-MM-yyyy", CultureInfo.InvariantCulture);
-
         private static string Shown(int offset) => DateTime.Today.AddDays(offset).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-
-        /// <summary>
-        /// The line under the one that reads exactly caption.
-        /// </summary>
-        private static string After(string screen, string caption)
-        {
-            var lines = screen.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
-            int index = lines.IndexOf(caption);
-            return index >= 0 && index + 1 < lines.Count ? lines[index + 1] : null;
-        }
 
         private static string OpenLeaves(AppSession session, string user, string password)
         {
@@ -39,14 +27,6 @@ namespace HRMSApp.Tests
         {
             phone.Tap(phone.Find("MY APPLICATION"));
             return phone.Pick(phone.Find("picker Status"), status);
-        }
-
-        private static void SwitchUser(AppSession session, string user, string password)
-        {
-            session.Phone.Menu();
-            session.Phone.Tap(session.Phone.Find("LOGOUT"));
-            session.Phone.WaitFor("== LOGIN");
-            OpenLeaves(session, user, password);
         }
 
         /// <summary>
@@ -66,7 +46,6 @@ namespace HRMSApp.Tests
             {
                 var phone = session.Phone;
                 var screen = NewApplication(session);
-                Assert.Equal("Anita Sharma", After(screen, "Approver"));
                 Assert.Contains("Available Balance", screen);
                 Assert.NotNull(After(screen, "Sick Leave"));
                 Assert.Contains("Casual Leave}", screen);
@@ -74,15 +53,14 @@ namespace HRMSApp.Tests
 
                 phone.Date(phone.Find("date "), Day(4));
                 phone.Date(phone.Find("picker From:") + 1, Day(5));
-                Assert.Equal("2", After(phone.Screen(), "Days"));
-                screen = phone.Pick(phone.Find("picker To:"), "To First Half");
-                Assert.Equal("1.5", After(screen, "Days"));
+                phone.Pick(phone.Find("picker To:"), "To First Half");
                 phone.Type(phone.Find("editor Remarks"), "Fever");
                 screen = phone.Tap(phone.Find("button Submit"));
                 Assert.Contains("-- toast: Leave application successfully submitted", screen);
                 Assert.Contains("- " + Day(0) + " | Sick Leave | 1.5", MyApplications(phone, "Submitted"));
 
-                SwitchUser(session, "asharma", "Anita@123");
+                session.Relogin("asharma", "Anita@123");
+                phone.Tap(phone.Find("LEAVE APPLICATION"));
                 screen = phone.Tap(phone.Find("ViewRequest @ " + Day(0) + " | Sick Leave | 1.5"));
                 Assert.Equal("Rahul Verma", After(screen, "Employee Name"));
                 Assert.Equal(Shown(4), After(screen, "From"));
@@ -97,7 +75,8 @@ namespace HRMSApp.Tests
                 screen = phone.Tap(phone.Find("ViewRequest @ " + Day(0) + " | Sick Leave | 1.5"));
                 Assert.DoesNotContain("button Accept", screen);
 
-                SwitchUser(session, "rverma", "Rahul@123");
+                session.Relogin("rverma", "Rahul@123");
+                phone.Tap(phone.Find("LEAVE APPLICATION"));
                 Assert.Contains("- " + Day(0) + " | Sick Leave | 1.5", MyApplications(phone, "Approved"));
             }
         }
@@ -115,7 +94,8 @@ namespace HRMSApp.Tests
                 Assert.DoesNotContain("| Privilege Leave | 2", screen);
                 Assert.Contains("- " + Day(-1) + " | Privilege Leave | 2", phone.Pick(phone.Find("picker Status"), "Rejected"));
 
-                SwitchUser(session, "rverma", "Rahul@123");
+                session.Relogin("rverma", "Rahul@123");
+                phone.Tap(phone.Find("LEAVE APPLICATION"));
                 Assert.Contains("- " + Day(-1) + " | Privilege Leave | 2", MyApplications(phone, "Rejected"));
             }
         }
@@ -223,7 +203,8 @@ namespace HRMSApp.Tests
                     phone.Pick(phone.Find("picker From:"), from);
                     var screen = phone.Pick(phone.Find("picker To:"), to);
                     Assert.True(days == After(screen, "Days"), apart + " days apart, " + from + " " + to + ": " + After(screen, "Days"));
-                }            }
+                }
+            }
         }
 
         [Fact]

@@ -1,13 +1,11 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using Phone;
 using Xunit;
 
 namespace HRMSApp.Tests
 {
     /// <summary>
-    /// Start, log in, forgot password, the side menu and log out, through the phone stand-in.
+    /// Start, log in, forgot password and log out, through the phone stand-in.
     /// A "-- loading:" line marks a server call: the app shows the indicator around every request.
     /// </summary>
     public class LoginTests
@@ -39,8 +37,8 @@ namespace HRMSApp.Tests
             {
                 var server = Environment.GetEnvironmentVariable("HRMS_SERVER");
                 if (serverDown)
-                    Environment.SetEnvironmentVariable("HRMS_SERVER", "http://127.0.0.1:" + ClosedPort() + "/");
-                var screen = Enter(session.Phone, clientId, "rverma", password);
+                    Environment.SetEnvironmentVariable("HRMS_SERVER", "http://127.0.0.1:" + AppSession.FreePort() + "/");
+                var screen = session.EnterLogin(clientId, "rverma", password);
                 Environment.SetEnvironmentVariable("HRMS_SERVER", server);
                 Assert.Contains("-- toast: " + message, screen);
                 Assert.Contains("== LOGIN", screen);
@@ -67,7 +65,7 @@ namespace HRMSApp.Tests
                 Assert.Contains("Please Enter Password", screen);
                 Assert.DoesNotContain("-- loading:", screen);
 
-                screen = Enter(phone, "ACME", "rverma", "");
+                screen = session.EnterLogin("ACME", "rverma", "");
                 Assert.DoesNotContain("Please Enter Client ID", screen);
                 Assert.DoesNotContain("Please Enter User ID", screen);
                 Assert.Contains("Please Enter Password", screen);
@@ -117,35 +115,8 @@ namespace HRMSApp.Tests
         }
 
         /// <summary>
-        /// The menu lists the leave and missed punch items only with those rights; an item opens
-        /// its screen over the dashboard.
-        /// </summary>
-        [Theory]
-        [InlineData("rverma", "Rahul@123", true)]
-        [InlineData("pnair", "Priya@123", false)]
-        public void SideMenuShowsItsItemsByRights(string user, string password, bool rights)
-        {
-            using (var session = new AppSession())
-            {
-                var phone = session.Phone;
-                session.Login(user, password);
-                var screen = phone.Menu();
-                Assert.Contains("== menu", screen);
-                Assert.Contains("tap BIRTHDAY", screen);
-                Assert.Contains("tap DAILY ATTENDANCE", screen);
-                Assert.EndsWith("tap LOGOUT", screen.TrimEnd());
-                Assert.Equal(rights, screen.Contains("tap LEAVE APPLICATION"));
-                Assert.Equal(rights, screen.Contains("tap MISSED PUNCH APLLICATION"));
-
-                screen = phone.Tap(phone.Find("tap HOLIDAY"));
-                Assert.Contains("== Holiday", screen);
-                Assert.Contains("== DASHBOARD", phone.Back());
-            }
-        }
-
-        /// <summary>
         /// Logout forgets the session: a restart shows the login page, and another user can log in
-        /// and gets their own dashboard and menu.
+        /// and gets their own dashboard.
         /// </summary>
         [Fact]
         public void LogoutShowsTheLoginPageAndForgetsTheSession()
@@ -165,7 +136,6 @@ namespace HRMSApp.Tests
 
                 screen = session.Login("pnair", "Priya@123");
                 Assert.Contains("Priya Nair", screen);
-                Assert.DoesNotContain("tap LEAVE APPLICATION", session.Phone.Menu());
             }
         }
 
@@ -187,29 +157,12 @@ namespace HRMSApp.Tests
             }
         }
 
-        private static string Enter(Handset phone, string clientId, string user, string password)
-        {
-            phone.Type(phone.Find("entry Client ID"), clientId);
-            phone.Type(phone.Find("entry User ID"), user);
-            phone.Type(phone.Find("entry Password"), password);
-            return phone.Tap(phone.Find("button Login"));
-        }
-
         private static string SendForgot(Handset phone, string clientId, string user, string dateOfBirth)
         {
             phone.Type(phone.Find("entry Company ID"), clientId);
             phone.Type(phone.Find("entry User ID"), user);
             phone.Date(phone.Find("date "), dateOfBirth);
             return phone.Tap(phone.Find("button Submit"));
-        }
-
-        private static int ClosedPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

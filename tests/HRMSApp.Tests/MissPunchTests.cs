@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
 using Phone;
 using Xunit;
+using static HRMSApp.Tests.AppSession;
 
 namespace HRMSApp.Tests
 {
@@ -12,20 +12,10 @@ namespace HRMSApp.Tests
     /// </summary>
     public class MissPunchTests
     {
-        private static string Day(int offset) => DateTime.Today.AddDays(offset).ToString("dd-MM-yyyy");
-
         private static string OpenList(Handset phone)
         {
             phone.Tap(phone.Find("tap MISSED PUNCH APPLICATION"));
             return phone.WaitFor("== MISS PUNCH APPLICATION ==");
-        }
-
-        private static void Relogin(AppSession session, string user, string password)
-        {
-            session.Phone.Menu();
-            session.Phone.Tap(session.Phone.Find("LOGOUT"));
-            session.Phone.WaitFor("Forgot password?");
-            session.Login(user, password);
         }
 
         private static string OpenNewApplication(Handset phone)
@@ -47,7 +37,7 @@ namespace HRMSApp.Tests
             phone.Pick(phone.Find("picker Min") + shift, minute);
         }
 
-        private static int Rows(string screen) => screen.Split('\n').Count(l => l.Contains("] row "));
+        private static int Rows(string screen) => Lines(screen).Count(l => l.Contains("] row "));
 
         [Fact]
         public void FiledWithTimeInOnlyThenApprovedIsApprovedForBoth()
@@ -66,7 +56,7 @@ namespace HRMSApp.Tests
                 Assert.Contains("== MISS PUNCH APPLICATION ==", screen);
                 Assert.Contains(" | " + day + " | 09:30 | 00:00", screen);
 
-                Relogin(session, "asharma", "Anita@123");
+                session.Relogin("asharma", "Anita@123");
                 screen = OpenList(phone);
                 Assert.Contains("picker Status: Submitted", screen);
                 phone.Tap(phone.Find(" | " + day + " | 09:30"));
@@ -80,7 +70,7 @@ namespace HRMSApp.Tests
                 screen = phone.Pick(phone.Find("picker Status"), "Approved");
                 Assert.Contains(" | " + day + " | 09:30 | 00:00", screen);
 
-                Relogin(session, "rverma", "Rahul@123");
+                session.Relogin("rverma", "Rahul@123");
                 OpenList(phone);
                 phone.Tap(phone.Find("tap MY APPLICATION"));
                 screen = phone.Pick(phone.Find("picker Status"), "Approved");

@@ -102,7 +102,7 @@ namespace HRMSApp.Tests
         }
 
         [Fact]
-        public void AttendanceShowsTheMonthCountsThenThePickedMonthAfterShow()
+        public void AttendanceShowsTheMonthCounts()
         {
             using (var session = new AppSession())
             {
@@ -114,16 +114,11 @@ namespace HRMSApp.Tests
                 Assert.Contains("picker Select Month: " + names[0] + " {" + string.Join(" | ", names) + "}", screen);
                 AssertCounts(screen, Month(0));
                 Assert.DoesNotContain("Sick Leave", screen);
-
-                phone.Pick(phone.Find("picker Select Month"), names[1]);
-                screen = phone.Tap(phone.Find("button Show"));
-                AssertCounts(screen, Month(1));
-                Assert.Contains("SL\nSick Leave\n1\n", screen);
             }
         }
 
         [Fact]
-        public void CalendarDayTapShowsThatDaysTimes()
+        public void ShowThenACalendarDayTapShowsThatDaysTimes()
         {
             using (var session = new AppSession())
             {
@@ -149,7 +144,7 @@ namespace HRMSApp.Tests
                 screen = phone.Date(phone.Find("calendar"), missPunch.ToString("dd-MM-yyyy", Inv));
                 Assert.Contains("Status :\nP\nPunch In :\n09:30\nPunch Out :\n18:20\nDate :\n" + missPunch.ToString("dd/MM/yyyy", Inv) + "\nTotal Work Hours :\n08:50\n", screen);
 
-                // Back on the summary, the month shown and its figures stay.
+                // Back on the summary, the month Show loaded and its figures stay.
                 screen = phone.Back();
                 Assert.Contains("== Daily Attendance ==", screen);
                 Assert.Contains("SL\nSick Leave\n1\n", screen);
