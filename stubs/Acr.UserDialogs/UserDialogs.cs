@@ -8,30 +8,13 @@ using System.Threading;
 namespace Acr.UserDialogs
 {
     /// <summary>
-    /// The dialogs the app shows.
+    /// The dialogs the app shows, through the one Instance, and the hooks the host listens to.
     /// </summary>
-    public interface IUserDialogs
-    {
-        /// <summary>
-        /// Shows a loading indicator until the returned handle is disposed. Handles may overlap
-        /// and be disposed from any thread.
-        /// </summary>
-        IDisposable Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true);
-
-        /// <summary>
-        /// Shows a short message that goes away by itself.
-        /// </summary>
-        void Toast(string title);
-    }
-
-    /// <summary>
-    /// Holds the one instance and the hooks the host listens to.
-    /// </summary>
-    public static class UserDialogs
+    public sealed class UserDialogs
     {
         private static int _openLoadingCount;
 
-        public static IUserDialogs Instance { get; set; } = new HostUserDialogs();
+        public static UserDialogs Instance { get; } = new UserDialogs();
 
         /// <summary>
         /// Raised with the text of each toast.
@@ -53,20 +36,23 @@ namespace Acr.UserDialogs
         /// </summary>
         public static int OpenLoadingCount => Volatile.Read(ref _openLoadingCount);
 
-        private class HostUserDialogs : IUserDialogs
+        /// <summary>
+        /// Shows a loading indicator until the returned handle is disposed. Handles may overlap
+        /// and be disposed from any thread.
+        /// </summary>
+        public IDisposable Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true)
         {
-            public IDisposable Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true)
-            {
-                var handle = new LoadingHandle(title);
-                if (show)
-                    handle.Show();
-                return handle;
-            }
+            Interlocked.Increment(ref _openLoadingCount);
+            LoadingShown?.Invoke(title);
+            return new LoadingHandle(title);
+        }
 
-            public void Toast(string title)
-            {
-                ToastShown?.Invoke(title);
-            }
+        /// <summary>
+        /// Shows a short message that goes away by itself.
+        /// </summary>
+        public void Toast(string title)
+        {
+            ToastShown?.Invoke(title);
         }
 
         /// <summary>
@@ -75,19 +61,11 @@ namespace Acr.UserDialogs
         private class LoadingHandle : IDisposable
         {
             private readonly string _title;
-            private int _shown;
+            private int _shown = 1;
 
             public LoadingHandle(string title)
             {
                 _title = title;
-            }
-
-            public void Show()
-            {
-                if (Interlocked.Exchange(ref _shown, 1) == 1)
-                    return;
-                Interlocked.Increment(ref _openLoadingCount);
-                LoadingShown?.Invoke(_title);
             }
 
             public void Dispose()

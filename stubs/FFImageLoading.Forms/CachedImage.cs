@@ -13,15 +13,6 @@ namespace FFImageLoading.Forms
         public static readonly BindableProperty SourceProperty =
             BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(CachedImage), null);
 
-        public static readonly BindableProperty ErrorPlaceholderProperty =
-            BindableProperty.Create(nameof(ErrorPlaceholder), typeof(ImageSource), typeof(CachedImage), null);
-
-        public static readonly BindableProperty LoadingPlaceholderProperty =
-            BindableProperty.Create(nameof(LoadingPlaceholder), typeof(ImageSource), typeof(CachedImage), null);
-
-        public static readonly BindableProperty AspectProperty =
-            BindableProperty.Create(nameof(Aspect), typeof(Aspect), typeof(CachedImage), Aspect.AspectFit);
-
         [TypeConverter(typeof(ImageSourceConverter))]
         public ImageSource Source
         {
@@ -30,23 +21,11 @@ namespace FFImageLoading.Forms
         }
 
         [TypeConverter(typeof(ImageSourceConverter))]
-        public ImageSource ErrorPlaceholder
-        {
-            get => (ImageSource)GetValue(ErrorPlaceholderProperty);
-            set => SetValue(ErrorPlaceholderProperty, value);
-        }
+        public ImageSource ErrorPlaceholder { get; set; }
 
         [TypeConverter(typeof(ImageSourceConverter))]
-        public ImageSource LoadingPlaceholder
-        {
-            get => (ImageSource)GetValue(LoadingPlaceholderProperty);
-            set => SetValue(LoadingPlaceholderProperty, value);
-        }
+        public ImageSource LoadingPlaceholder { get; set; }
 
-        public Aspect Aspect
-        {
-            get => (Aspect)GetValue(AspectProperty);
-            set => SetValue(AspectProperty, value);
-        }
+        public Aspect Aspect { get; set; } = Aspect.AspectFit;
     }
 }

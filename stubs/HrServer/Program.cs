@@ -150,10 +150,8 @@ namespace HrServer
             if (!header.StartsWith("Bearer", StringComparison.OrdinalIgnoreCase))
                 return true;
             var token = header.Substring(6).Trim();
-            return token.Length == 0 || s.Tokens.Contains(token);
+            return token.Length == 0 || s.D.Employees.Any(e => s.Token(e) == token);
         }
-
-        static string Iso(DateTime d) => Dates.Iso(d);
 
         static string Name(Employee? e) => Store.Text(e, "Name");
 
@@ -229,9 +227,9 @@ namespace HrServer
                 var approver = s.Emp(e.ApproverId);
                 p["EmpId"] = e.EmployeeId;
                 p["CompanyCode"] = s.CompanyOf(e).CompanyCode;
-                p["DOB"] = Iso(e.DOB);
-                p["DOJ"] = e.DOJ.HasValue ? Iso(e.DOJ.Value) : null;
-                p["DOL"] = e.DOL.HasValue ? Iso(e.DOL.Value) : null;
+                p["DOB"] = Dates.Iso(e.DOB);
+                p["DOJ"] = e.DOJ.HasValue ? Dates.Iso(e.DOJ.Value) : null;
+                p["DOL"] = e.DOL.HasValue ? Dates.Iso(e.DOL.Value) : null;
                 p["Photo"] = s.Url(p["Photo"]?.GetValue<string>());
                 p["Approver"] = Name(approver);
                 p["Approver_id"] = approver?.EmployeeId ?? 0;
@@ -265,11 +263,11 @@ namespace HrServer
                         }
                         return new Res(true) { ["data"] = list };
                     case "Holidays":
-                        return new Res(true) { ["data"] = s.D.Holidays.Where(h => h.CompanyId == id && h.Date.Year == s.Today.Year).OrderBy(h => h.Date).Select((h, i) => new { index = i + 1, h.HId, HDate = Iso(h.Date), HolidayDesc = h.Desc, c.CompanyCode, employee_fid = (string?)null }) };
+                        return new Res(true) { ["data"] = s.D.Holidays.Where(h => h.CompanyId == id && h.Date.Year == s.Today.Year).OrderBy(h => h.Date).Select((h, i) => new { index = i + 1, h.HId, HDate = Dates.Iso(h.Date), HolidayDesc = h.Desc, c.CompanyCode, employee_fid = (string?)null }) };
                     case "Announcements":
-                        return new Res(true) { ["data"] = s.D.Announcements.Where(a => a.CompanyId == id).OrderByDescending(a => a.Date).Select(a => new { annId = a.Id, annDate = Iso(a.Date), description = a.Text, subject = a.Title }) };
+                        return new Res(true) { ["data"] = s.D.Announcements.Where(a => a.CompanyId == id).OrderByDescending(a => a.Date).Select(a => new { annId = a.Id, annDate = Dates.Iso(a.Date), description = a.Text, subject = a.Title }) };
                     case "News":
-                        return new Res(true) { ["data"] = s.D.News.Where(a => a.CompanyId == id).OrderByDescending(a => a.Date).Select(a => new { nId = a.Id, date = Iso(a.Date), news = a.Text, status = a.Status, title = a.Title }) };
+                        return new Res(true) { ["data"] = s.D.News.Where(a => a.CompanyId == id).OrderByDescending(a => a.Date).Select(a => new { nId = a.Id, date = Dates.Iso(a.Date), news = a.Text, status = a.Status, title = a.Title }) };
                     case "Newsletters":
                     case "Guidelines":
                         var items = r.Attributes == "Newsletters" ? s.D.Newsletters : s.D.Guidelines;
@@ -310,16 +308,8 @@ namespace HrServer
                 if (e == null)
                     return new Res(false, "Employee not found") { ["data"] = null };
                 var c = s.CompanyOf(e);
-                DateTime from, to;
-                var month = s.D.PayrollMonths.FirstOrDefault(m => m.CompanyId == c.CompanyId && m.Id == r.MonthID);
-                if (DateTime.TryParseExact(r.FromDate, "dd/MM/yyyy", inv, System.Globalization.DateTimeStyles.None, out from)
-                    && DateTime.TryParseExact(r.ToDate, "dd/MM/yyyy", inv, System.Globalization.DateTimeStyles.None, out to)) { }
-                else if (month != null)
-                {
-                    from = month.Month.Date.AddDays(1 - month.Month.Day);
-                    to = from.AddMonths(1).AddDays(-1);
-                }
-                else
+                if (!DateTime.TryParseExact(r.FromDate, "dd/MM/yyyy", inv, System.Globalization.DateTimeStyles.None, out var from)
+                    || !DateTime.TryParseExact(r.ToDate, "dd/MM/yyyy", inv, System.Globalization.DateTimeStyles.None, out var to))
                     return new Res(false, "Invalid dates") { ["data"] = null };
                 var days = s.Days(c, e, from, to);
                 return new Res(true)
@@ -594,7 +584,7 @@ namespace HrServer
                     {
                         var now = DateTime.Now;
                         var ext = Path.GetExtension(file!.FileName);
-                        var name = "punch-" + e.EmployeeId + "-" + now.ToString("yyyyMMddHHmmss", inv) + "-" + s.NextUpload++ + (string.IsNullOrEmpty(ext) ? ".jpg" : ext.ToLowerInvariant());
+                        var name = "punch-" + e.EmployeeId + "-" + s.NextUpload++ + (string.IsNullOrEmpty(ext) ? ".jpg" : ext.ToLowerInvariant());
                         s.Uploads[name] = (bytes, ContentType(name));
                         answer = new Res(true, "Photo uploaded")
                         {
@@ -786,10 +776,10 @@ namespace HrServer
                 EmployeeName = Name(e),
                 Approver = Name(s.Emp(a.ApproverId)),
                 a.LeaveType,
-                FromDate = Iso(a.FromDate),
-                LeaveAppDate = Iso(a.LeaveAppDate),
+                FromDate = Dates.Iso(a.FromDate),
+                LeaveAppDate = Dates.Iso(a.LeaveAppDate),
                 a.FirstHalf,
-                ToDate = Iso(a.ToDate),
+                ToDate = Dates.Iso(a.ToDate),
                 a.SecondHalf,
                 a.TimeFrom,
                 a.TimeTo,
@@ -816,12 +806,12 @@ namespace HrServer
                 m.ApproverId,
                 Approver = Name(s.Emp(m.ApproverId)),
                 s.D.Companies.First(x => x.CompanyId == m.CompanyId).CompanyCode,
-                ApplicationDate = Iso(m.ApplicationDate),
-                MissPunchDate = Iso(m.MissPunchDate),
+                ApplicationDate = Dates.Iso(m.ApplicationDate),
+                MissPunchDate = Dates.Iso(m.MissPunchDate),
                 m.TimeIn,
                 m.TimeOut,
                 m.Status,
-                StatusDate = Iso(m.StatusDate ?? DateTime.MinValue),
+                StatusDate = Dates.Iso(m.StatusDate ?? DateTime.MinValue),
                 m.ApplicantRemarks,
                 m.ApproverRemarks
             };

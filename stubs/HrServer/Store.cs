@@ -21,38 +21,39 @@ namespace HrServer
 
         public Data D = new Data();
         public string BaseUrl = "";
-        public DateTime Today;
-        public HashSet<string> Tokens = new HashSet<string>();
         public Dictionary<string, (byte[] Bytes, string Type)> Uploads = new Dictionary<string, (byte[], string)>();
         public int NextLeave, NextMiss, NextPunch, NextUpload = 1;
         public string FilesDir = "";
 
         /// <summary>
-        /// Reads data.json from folder, resolves its relative dates against today, generates the
-        /// punches its patterns describe and turns approved miss punches into punches.
+        /// Today by the clock, the day punches and uploads are stamped with (the data file's relative
+        /// dates stay resolved against the day the server started).
+        /// </summary>
+        public DateTime Today => DateTime.Today;
+
+        /// <summary>
+        /// Reads data.json from folder, resolves its relative dates against today (the day the
+        /// server starts), generates the punches its patterns describe and turns approved miss
+        /// punches into punches.
         /// </summary>
         public static Store Load(string folder, string baseUrl, DateTime today)
         {
-            var s = new Store { BaseUrl = baseUrl, Today = today.Date, FilesDir = Path.Combine(folder, "files") };
+            today = today.Date;
+            var s = new Store { BaseUrl = baseUrl, FilesDir = Path.Combine(folder, "files") };
             var text = File.ReadAllText(Path.Combine(folder, "data.json"));
             // First pass: companies and holidays, which the working-day form "m-1:w3" needs.
-            var first = JsonSerializer.Deserialize<Data>(text, DataOptions(t => Dates.Resolve(t, s.Today, null)))!;
-            Func<DateTime, bool> off = d => first.Companies.Count > 0 && s.IsOff(first.Companies[0], first.Holidays, d);
-            Func<string, DateTime> resolve = t => Dates.Resolve(t, s.Today, off);
+            var first = JsonSerializer.Deserialize<Data>(text, DataOptions(t => Dates.Resolve(t, today, null)))!;
+            SetDaysOff(first);
+            Func<DateTime, bool> off = d => first.Companies.Count > 0 && first.Companies[0].IsOff(d);
+            Func<string, DateTime> resolve = t => Dates.Resolve(t, today, off);
             s.D = JsonSerializer.Deserialize<Data>(text, DataOptions(resolve))!;
-            foreach (var c in s.D.Companies)
-            {
-                c.Off = c.WeeklyOff.Select(w => Enum.Parse<DayOfWeek>(w, true)).ToHashSet();
-                c.HolidayDates = s.D.Holidays.Where(h => h.CompanyId == c.CompanyId).Select(h => h.Date.Date).ToHashSet();
-            }
+            SetDaysOff(s.D);
             foreach (var a in s.D.LeaveAllocations.Where(a => a.Year == 0))
-                a.Year = s.Today.Year;
+                a.Year = today.Year;
             foreach (var a in s.D.LeaveApplications.Where(a => a.Status != "Submitted"))
                 a.ApproverStatus ??= a.Status;
             foreach (var m in s.D.MissPunchApplications.Where(m => m.Status != "Submitted"))
                 m.ApproverStatus ??= m.Status;
-            foreach (var e in s.D.Employees)
-                s.Tokens.Add(s.Token(e));
             s.NextPunch = s.D.Punches.Select(p => p.Id).DefaultIfEmpty(0).Max() + 1;
             foreach (var p in s.D.PunchPatterns)
                 s.Generate(p, resolve);
@@ -70,10 +71,13 @@ namespace HrServer
             return o;
         }
 
-        bool IsOff(Company c, List<Holiday> holidays, DateTime d)
+        static void SetDaysOff(Data data)
         {
-            return c.WeeklyOff.Any(w => string.Equals(w, d.DayOfWeek.ToString(), StringComparison.OrdinalIgnoreCase))
-                || holidays.Any(h => h.CompanyId == c.CompanyId && h.Date.Date == d.Date);
+            foreach (var c in data.Companies)
+            {
+                c.Off = c.WeeklyOff.Select(w => Enum.Parse<DayOfWeek>(w, true)).ToHashSet();
+                c.HolidayDates = data.Holidays.Where(h => h.CompanyId == c.CompanyId).Select(h => h.Date.Date).ToHashSet();
+            }
         }
 
         /// <summary>
@@ -95,7 +99,7 @@ namespace HrServer
                 List<string>? times;
                 if (!special.TryGetValue(d, out times))
                 {
-                    if (c.Off.Contains(d.DayOfWeek) || c.HolidayDates.Contains(d) || (e.DOJ.HasValue && d < e.DOJ.Value.Date) || LeaveOn(e, d) != null)
+                    if (c.IsOff(d) || (e.DOJ.HasValue && d < e.DOJ.Value.Date) || LeaveOn(e, d) != null)
                         continue;
                     times = new List<string>
                     {
@@ -114,9 +118,12 @@ namespace HrServer
         public void AddMissPunchTimes(MissPunch m)
         {
             foreach (var t in new[] { m.TimeIn, m.TimeOut }.Where(t => t != "00:00"))
-                D.Punches.Add(new Punch { Id = NextPunch++, EmployeeId = m.EmployeeId, Time = m.MissPunchDate.Date + TimeSpan.Parse(t, Inv), Location = "Miss punch", Source = "misspunch" });
+                D.Punches.Add(new Punch { Id = NextPunch++, EmployeeId = m.EmployeeId, Time = m.MissPunchDate.Date + TimeSpan.Parse(t, Inv), Location = "Miss punch" });
         }
 
+        /// <summary>
+        /// The employee's login token: computed again on every check, so it survives restarts.
+        /// </summary>
         public string Token(Employee e)
         {
             using var h = new HMACSHA256(Encoding.UTF8.GetBytes(D.Secret));
@@ -512,6 +519,14 @@ namespace HrServer
         public double FullDayHours = 8, HalfDayHours = 4, AreaRadius = 200, ShortLeaveAllowance = 2;
         [JsonIgnore] public HashSet<DayOfWeek> Off = new();
         [JsonIgnore] public HashSet<DateTime> HolidayDates = new();
+
+        /// <summary>
+        /// A weekly off or a holiday.
+        /// </summary>
+        public bool IsOff(DateTime d)
+        {
+            return Off.Contains(d.DayOfWeek) || HolidayDates.Contains(d.Date);
+        }
     }
 
     /// <summary>
@@ -566,7 +581,7 @@ namespace HrServer
         public int Id, EmployeeId;
         public DateTime Time;
         public double Latitude, Longitude;
-        public string Location = "", Source = "device";
+        public string Location = "";
         public string? Photo;
     }
 

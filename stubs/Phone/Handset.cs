@@ -108,8 +108,8 @@ namespace Phone
                 button.SendClicked();
             else if (element is ImageButton imageButton)
                 imageButton.SendClicked();
-            else if (element is Switch || element is CheckBox)
-                Toggle(element);
+            else if (element is Switch toggle)
+                toggle.IsToggled = !toggle.IsToggled;
             else
                 throw new ArgumentException("Nothing happens when [" + n + "] is tapped; use type, pick, date or toggle.");
         });
@@ -120,19 +120,12 @@ namespace Phone
                 entry.Text = text;
             else if (element is Editor editor)
                 editor.Text = text;
-            else if (element is TimePicker timePicker)
-                timePicker.Time = ParseTime(text);
             else
                 throw new ArgumentException("[" + n + "] takes no typing.");
         });
 
         public string Pick(int n, string item) => Act(n, "pick", (element, usable) =>
         {
-            if (element is TimePicker timePicker)
-            {
-                timePicker.Time = ParseTime(item);
-                return;
-            }
             if (!(element is Picker picker))
                 throw new ArgumentException("[" + n + "] is not a picker.");
             var items = picker.Items.ToList();
@@ -161,9 +154,9 @@ namespace Phone
 
         public string Toggle(int n) => Act(n, "toggle", (element, usable) =>
         {
-            if (!(element is Switch || element is CheckBox))
+            if (!(element is Switch toggle))
                 throw new ArgumentException("[" + n + "] is not a switch.");
-            Toggle(element);
+            toggle.IsToggled = !toggle.IsToggled;
         });
 
         /// <summary>
@@ -429,21 +422,6 @@ namespace Phone
                 }
                 return text.ToString();
             });
-        }
-
-        private static void Toggle(Element element)
-        {
-            if (element is Switch toggle)
-                toggle.IsToggled = !toggle.IsToggled;
-            else if (element is CheckBox checkBox)
-                checkBox.IsChecked = !checkBox.IsChecked;
-        }
-
-        private static TimeSpan ParseTime(string text)
-        {
-            if (!TimeSpan.TryParseExact(text, new[] { @"h\:mm", @"hh\:mm" }, CultureInfo.InvariantCulture, out var time))
-                throw new ArgumentException("\"" + text + "\" is not a HH:mm time.");
-            return time;
         }
 
         private static bool Same(string a, string b) => b != null && string.Equals(a.Trim(), b, StringComparison.OrdinalIgnoreCase);

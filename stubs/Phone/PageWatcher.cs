@@ -19,25 +19,14 @@ namespace Phone
         private List<Page> _shown = new List<Page>();
 
         /// <summary>
-        /// The page the user sees: the top modal page, else MainPage, going down through
-        /// navigation stacks and the side menu (its menu page while it is open).
+        /// The page the user sees: the innermost page on screen, or the side menu's page while
+        /// it is open (the app's menu page is a plain page).
         /// </summary>
         public static Page TopPage()
         {
-            var main = Application.Current?.MainPage;
-            var modals = main?.Navigation.ModalStack;
-            var page = modals != null && modals.Count > 0 ? modals[modals.Count - 1] : main;
-            while (true)
-            {
-                if (page is NavigationPage navigation && navigation.CurrentPage != null)
-                    page = navigation.CurrentPage;
-                else if (page is FlyoutPage flyout)
-                    page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
-                else if (page is MultiPage<Page> tabs && tabs.CurrentPage != null)
-                    page = tabs.CurrentPage;
-                else
-                    return page;
-            }
+            var pages = ShownPages();
+            var flyout = pages.OfType<FlyoutPage>().FirstOrDefault();
+            return flyout != null && flyout.IsPresented ? flyout.Flyout : pages.LastOrDefault();
         }
 
         /// <summary>
@@ -65,8 +54,6 @@ namespace Phone
                 AddShown(flyout.Flyout, pages);
                 AddShown(flyout.Detail, pages);
             }
-            else if (page is MultiPage<Page> tabs)
-                AddShown(tabs.CurrentPage, pages);
         }
 
         /// <summary>

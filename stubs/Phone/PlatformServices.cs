@@ -1,14 +1,9 @@
 // Part of the phone stand-in that hosts the app (what Android's MainActivity and its Forms
 // platform set up before LoadApplication): the platform services Xamarin.Forms asks for (UI-thread
-// dispatch, timers, animation ticks, named font sizes, opening a link, web streams), the device
-// info and the system resources.
+// dispatch, named font sizes, opening a link), the device info and the system resources.
 using System;
 using System.IO;
-using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -43,17 +38,7 @@ namespace Phone
 
         public void BeginInvokeOnMainThread(Action action) => _ui.Post(action);
 
-        public Ticker CreateTicker() => new PhoneTicker(_ui);
-
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-
-        public string GetHash(string input) => GetMD5Hash(input);
-
-        public string GetMD5Hash(string input)
-        {
-            using (var md5 = MD5.Create())
-                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
-        }
 
         /// <summary>
         /// Android's default sizes in device-independent units.
@@ -74,19 +59,6 @@ namespace Phone
             }
         }
 
-        public Color GetNamedColor(string name) => Color.Default;
-
-        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
-        {
-            using (var client = new HttpClient())
-            {
-                var response = await client.GetAsync(uri, cancellationToken);
-                if (!response.IsSuccessStatusCode)
-                    return null;
-                return new MemoryStream(await response.Content.ReadAsByteArrayAsync());
-            }
-        }
-
         public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStore(_storeFolder);
 
         /// <summary>
@@ -94,50 +66,24 @@ namespace Phone
         /// </summary>
         public void OpenUriAction(Uri uri) => _show("opened: " + uri);
 
-        public void StartTimer(TimeSpan interval, Func<bool> callback)
-        {
-            Timer timer = null;
-            timer = new Timer(_ => _ui.Post(() =>
-            {
-                if (callback())
-                    timer.Change(interval, Timeout.InfiniteTimeSpan);
-                else
-                    timer.Dispose();
-            }), null, interval, Timeout.InfiniteTimeSpan);
-        }
-
         public void QuitApplication() => _show("app quit");
 
-        /// <summary>
-        /// Nothing is measured: every native view is a small fixed box.
-        /// </summary>
-        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
-            new SizeRequest(new Size(100, 20));
-    }
+        // Nothing on the app's screens animates, runs a timer, loads an image, names a system
+        // colour or is measured, so Xamarin.Forms never asks for these.
 
-    /// <summary>
-    /// Animation frames, about 60 a second, on the UI thread.
-    /// </summary>
-    internal sealed class PhoneTicker : Ticker
-    {
-        private readonly UiThread _ui;
-        private Timer _timer;
+        public Ticker CreateTicker() => throw new NotSupportedException();
 
-        public PhoneTicker(UiThread ui)
-        {
-            _ui = ui;
-        }
+        public string GetHash(string input) => throw new NotSupportedException();
 
-        protected override void EnableTimer()
-        {
-            _timer = new Timer(_ => _ui.Post(() => SendSignals(16)), null, 16, 16);
-        }
+        public string GetMD5Hash(string input) => throw new NotSupportedException();
 
-        protected override void DisableTimer()
-        {
-            _timer?.Dispose();
-            _timer = null;
-        }
+        public Color GetNamedColor(string name) => throw new NotSupportedException();
+
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException();
     }
 
     /// <summary>
@@ -161,7 +107,9 @@ namespace Phone
     }
 
     /// <summary>
-    /// The app's private storage: a folder in the phone's data folder.
+    /// The app's private storage: a folder in the phone's data folder. The first image source
+    /// made from a URL creates its cache folder here; nothing is downloaded, so no file in it is
+    /// ever asked for.
     /// </summary>
     internal sealed class FolderStore : IIsolatedStorageFile
     {
@@ -182,14 +130,12 @@ namespace Phone
 
         public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
 
-        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => throw new NotSupportedException();
 
-        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => throw new NotSupportedException();
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) =>
-            Task.FromResult<Stream>(new FileStream(Full(path), mode, access));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => throw new NotSupportedException();
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
-            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => throw new NotSupportedException();
     }
 }

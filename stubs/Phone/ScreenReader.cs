@@ -3,12 +3,14 @@
 // element and list row, and numbers what the user can use, so that commands can name it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using DLToolkit.Forms.Controls;
 using Xamarin.Forms;
 using XamForms.Controls;
+using Calendar = XamForms.Controls.Calendar;
 
 namespace Phone
 {
@@ -89,16 +91,10 @@ namespace Phone
                         + " {" + string.Join(" | ", picker.Items) + "}");
                     return;
                 case DatePicker datePicker:
-                    Use(datePicker, "date " + datePicker.Date.ToString("dd-MM-yyyy"));
-                    return;
-                case TimePicker timePicker:
-                    Use(timePicker, "time " + timePicker.Time.ToString(@"hh\:mm"));
+                    Use(datePicker, "date " + datePicker.Date.ToString("dd-MM-yyyy", CultureInfo.InvariantCulture));
                     return;
                 case Switch toggle:
                     Use(toggle, "switch " + (toggle.IsToggled ? "on" : "off"));
-                    return;
-                case CheckBox checkBox:
-                    Use(checkBox, "checkbox " + (checkBox.IsChecked ? "on" : "off"));
                     return;
                 case Button button:
                     Use(button, "button " + (string.IsNullOrEmpty(button.Text) ? SourceName(button.ImageSource) : button.Text));
@@ -144,9 +140,9 @@ namespace Phone
 
         private void ReadCalendar(Calendar calendar)
         {
-            Use(calendar, "calendar" + (calendar.SelectedDate is DateTime selected ? " selected " + selected.ToString("dd-MM-yyyy") : ""));
+            Use(calendar, "calendar");
             foreach (var day in calendar.SpecialDates ?? Enumerable.Empty<SpecialDate>())
-                Lines.Add("    " + day.Date.ToString("dd-MM-yyyy") + " " + ColorName(day.BackgroundColor) + (day.Selectable ? "" : " (not selectable)"));
+                Lines.Add("    " + day.Date.ToString("dd-MM-yyyy", CultureInfo.InvariantCulture) + " " + ColorName(day.BackgroundColor) + (day.Selectable ? "" : " (not selectable)"));
         }
 
         /// <summary>

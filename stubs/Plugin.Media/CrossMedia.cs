@@ -15,8 +15,8 @@ namespace Plugin.Media
         public static IMedia Current { get; } = new HostMedia();
 
         /// <summary>
-        /// The picture TakePhotoAsync returns, set by the host (what the camera sees); null
-        /// means the user cancels.
+        /// The picture TakePhotoAsync returns, set by the host (what the camera sees) as the full
+        /// path of an existing file; null means the user cancels.
         /// </summary>
         public static string NextPhotoFile { get; set; }
 
@@ -32,9 +32,7 @@ namespace Plugin.Media
             public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
             {
                 string file = NextPhotoFile;
-                if (file == null || !File.Exists(file))
-                    return Task.FromResult<MediaFile>(null);
-                return Task.FromResult(new MediaFile(Path.GetFullPath(file)));
+                return Task.FromResult(file == null ? null : new MediaFile(file));
             }
         }
     }

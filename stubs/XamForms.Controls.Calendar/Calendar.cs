@@ -42,9 +42,6 @@ namespace XamForms.Controls
         public static readonly BindableProperty StartDateProperty =
             BindableProperty.Create(nameof(StartDate), typeof(DateTime), typeof(Calendar), DateTime.Today);
 
-        public static readonly BindableProperty SelectedDateProperty =
-            BindableProperty.Create(nameof(SelectedDate), typeof(DateTime?), typeof(Calendar), null, BindingMode.TwoWay);
-
         public IEnumerable<SpecialDate> SpecialDates
         {
             get => (IEnumerable<SpecialDate>)GetValue(SpecialDatesProperty);
@@ -66,12 +63,6 @@ namespace XamForms.Controls
             set => SetValue(StartDateProperty, value);
         }
 
-        public DateTime? SelectedDate
-        {
-            get => (DateTime?)GetValue(SelectedDateProperty);
-            set => SetValue(SelectedDateProperty, value);
-        }
-
         public Thickness Padding { get; set; }
 
         public bool ShowNumberOfWeek { get; set; }
@@ -87,12 +78,10 @@ namespace XamForms.Controls
         public int SelectedBorderWidth { get; set; }
 
         /// <summary>
-        /// The host calls this when the user taps a day: the day becomes SelectedDate and
-        /// DateCommand runs with it.
+        /// The host calls this when the user taps a day: DateCommand runs with it.
         /// </summary>
         public void TapDate(DateTime date)
         {
-            SelectedDate = date.Date;
             if (DateCommand != null && DateCommand.CanExecute(date.Date))
                 DateCommand.Execute(date.Date);
         }

@@ -17,9 +17,9 @@ namespace Xamarin.Essentials
             Longitude = longitude;
         }
 
-        public double Latitude { get; set; }
+        public double Latitude { get; }
 
-        public double Longitude { get; set; }
+        public double Longitude { get; }
     }
 
     /// <summary>
@@ -45,24 +45,12 @@ namespace Xamarin.Essentials
             Volatile.Write(ref _position, null);
         }
 
-        public static Task<Location> GetLocationAsync() => Task.FromResult(Current());
-
-        /// <summary>
-        /// A copy, so a caller's changes don't move the device.
-        /// </summary>
-        private static Location Current()
-        {
-            var position = Volatile.Read(ref _position);
-            return position == null ? null : new Location(position.Latitude, position.Longitude);
-        }
+        public static Task<Location> GetLocationAsync() => Task.FromResult(Volatile.Read(ref _position));
     }
 
     public enum NetworkAccess
     {
-        Unknown,
         None,
-        Local,
-        ConstrainedInternet,
         Internet
     }
 

@@ -20,8 +20,7 @@ namespace Xamarin.Essentials
         /// <summary>
         /// The folder holding the preferences file, set by the host.
         /// </summary>
-        public static string DataFolder { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HRMSApp");
+        public static string DataFolder { get; set; }
 
         private static string FilePath => Path.Combine(DataFolder, "preferences.txt");
 
@@ -50,18 +49,7 @@ namespace Xamarin.Essentials
         private static T Read<T>(string key, T defaultValue, Func<string, T> parse)
         {
             lock (_lock)
-            {
-                if (!Load().TryGetValue(key, out var text))
-                    return defaultValue;
-                try
-                {
-                    return parse(text);
-                }
-                catch (FormatException)
-                {
-                    return defaultValue;
-                }
-            }
+                return Load().TryGetValue(key, out var text) ? parse(text) : defaultValue;
         }
 
         /// <summary>
