@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -12,8 +11,6 @@ using HRMSApp.Services.Data;
 using HRMSApp.ViewModels.Base;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using Xamarin.Essentials;
-using Location = HRMSApp.Models.Location;
 
 namespace HRMSApp.ViewModels
 {
@@ -22,54 +19,10 @@ namespace HRMSApp.ViewModels
     /// only by IsPhotoPunch = true in the Init arguments; it takes a photo and uploads it before
     /// the punch is sent.
     /// </summary>
-    public class PunchAttendancePageViewModel : ViewModel
+    public class PunchAttendancePageViewModel : LocationPageViewModel
     {
         #region Properties
         private bool _isPhotoPunch;
-
-        /// <summary>
-        /// The last position read from the device, or null when none was available. The punch is
-        /// sent with this position, so a null here means nothing can be sent.
-        /// </summary>
-        private Location _location;
-        public Location Location
-        {
-            get => _location;
-            set
-            {
-                _location = value;
-                OnPropertyChanged(nameof(Location));
-                OnPropertyChanged(nameof(CustomPinsList));
-            }
-        }
-
-        /// <summary>
-        /// The map's one pin, at Location.
-        /// </summary>
-        public List<Location> CustomPinsList => Location == null ? new List<Location>() : new List<Location> { Location };
-
-        private string _address;
-        public string Address
-        {
-            get => _address;
-            set
-            {
-                _address = value;
-                OnPropertyChanged(nameof(Address));
-            }
-        }
-
-        private DateTime _punchDateTime = DateTime.Now;
-        public DateTime PunchDateTime
-        {
-            get => _punchDateTime;
-            set
-            {
-                _punchDateTime = value;
-                OnPropertyChanged(nameof(PunchDateTime));
-                OnPropertyChanged(nameof(PunchAttendanceTime));
-            }
-        }
 
         /// <summary>
         /// Already formatted text, since the page binds it without a StringFormat.
@@ -89,11 +42,6 @@ namespace HRMSApp.ViewModels
         #endregion
 
         #region Commands
-        public ICommand RefreshLocationCommand => new RelayCommandWithArgsAsync<object>(async arg =>
-        {
-            await RefreshLocation();
-        }, this);
-
         public ICommand PunchAttendanceCommand => new RelayCommandWithArgsAsync<object>(async arg =>
         {
             await SubmitPunchAttendance();
@@ -127,44 +75,6 @@ namespace HRMSApp.ViewModels
             base.OnAppearing();
             await RefreshLocation();
             await BindLastPunches();
-        }
-
-        /// <summary>
-        /// Reads the device position, shows it as the only pin and asks the HR server for the
-        /// address at that point (none when the lookup fails). The date and time shown are the moment
-        /// of the reading. Without a position the location and pin are cleared and the address is
-        /// left as it was.
-        /// </summary>
-        public async Task RefreshLocation()
-        {
-            try
-            {
-                using (UserDialogs.Instance.Loading("Loading...."))
-                {
-                    var position = await Geolocation.GetLocationAsync();
-                    PunchDateTime = DateTime.Now;
-                    if (position == null)
-                    {
-                        Location = null;
-                        return;
-                    }
-                    Location = new Location { lat = position.Latitude, lng = position.Longitude };
-
-                    // The coordinates go as invariant strings, so the decimal separator is always
-                    // a dot whatever the device culture.
-                    var response = await CustomProxy.GetAddressesByLatLongCustomAPI(new GetLocationRequestModel
-                    {
-                        EmployeeId = Settings.UserDetails.EmployeeId,
-                        CompanyCode = Settings.UserDetails.CompanyCode,
-                        latitude = position.Latitude.ToString(CultureInfo.InvariantCulture),
-                        longitude = position.Longitude.ToString(CultureInfo.InvariantCulture)
-                    });
-                    Address = response != null && response.Result ? response.location : null;
-                }
-            }
-            catch (Exception)
-            {
-            }
         }
 
         /// <summary>
