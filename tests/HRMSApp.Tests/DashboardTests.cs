@@ -73,7 +73,7 @@ namespace HRMSApp.Tests
                 Assert.Equal("Senior Software Engineer", After(screen, "Designation"));
 
                 screen = phone.Tap(phone.Find("tap PERSONAL DETAILS"));
-                Assert.Equal("Flat 12, Gokul Dham", After(screen, "Present Address"));
+                Assert.Equal("Flat 12, Gokul Dham, Marol Maroshi Road, Mumbai 400059", After(screen, "Present Address"));
                 Assert.DoesNotContain("Emp-code", screen);
 
                 phone.Tap(phone.Find("tap DOCUMENT ATTACHMENT"));
