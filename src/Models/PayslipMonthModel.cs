@@ -25,8 +25,8 @@ namespace HRMSApp.Models
                 // were.
                 var date = DateTime.ParseExact(Name, "MMM-yyyy", CultureInfo.InvariantCulture);
 
-                start_date = new DateTime(date.Year, date.Month, 1).ToString("dd/MM/yyyy");
-                end_date = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("dd/MM/yyyy");
+                start_date = new DateTime(date.Year, date.Month, 1).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                end_date = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {

@@ -114,7 +114,7 @@ namespace HRMSApp.Pages
             datePicker.SetDynamicResource(VisualElement.StyleProperty, "DatePickerStyle");
             // The date is pushed to MissPunchApplicationDate only when the iOS picker is
             // dismissed, not while the user scrolls through days.
-            datePicker.SetValue(iOSSpecific.Picker.UpdateModeProperty, iOSSpecific.UpdateMode.WhenFinished);
+            datePicker.SetValue(iOSSpecific.DatePicker.UpdateModeProperty, iOSSpecific.UpdateMode.WhenFinished);
 
             dateFrame.Content = datePicker;
             grid.Children.Add(dateFrame);

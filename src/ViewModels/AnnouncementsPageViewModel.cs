@@ -39,8 +39,8 @@ namespace HRMSApp.ViewModels
         }
 
         /// <summary>
-        /// Async void, so OnAppearing does not wait for it; any exception is swallowed here and the
-        /// list and empty notice keep their previous state.
+        /// Async void, so OnAppearing does not wait for it; any exception is caught here with a
+        /// toast, and the list and empty notice keep their previous state.
         /// </summary>
         private async void BindData()
         {
@@ -62,6 +62,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
     }

@@ -38,8 +38,8 @@ namespace HRMSApp.ViewModels
         }
 
         /// <summary>
-        /// Async void with a swallowed exception: a failed call leaves the previous list and notice
-        /// unchanged.
+        /// Async void that catches its exceptions with a toast: a failed call leaves the previous
+        /// list and notice unchanged.
         /// </summary>
         private async void BindData()
         {
@@ -61,6 +61,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
     }

@@ -67,12 +67,8 @@ namespace HRMSApp.ViewModels
                 _selectedDate = value;
                 OnPropertyChanged(nameof(SelectedDate));
 
-                // The detail section is only ever switched on here; a null selection leaves it as
-                // it was.
-                if (value != null)
-                {
-                    ShowDetailSection = true;
-                }
+                // A day without an entry hides the detail section.
+                ShowDetailSection = value != null;
             }
         }
 
@@ -80,10 +76,11 @@ namespace HRMSApp.ViewModels
         public ICommand DateChosen => new RelayCommandWithArgsAsync<DateTime>(async (arg) =>
         {
             // Matching is by exact text, so list dates must be zero-padded "dd/MM/yyyy" (day 5
-            // becomes "05").
-            var CurrentSelectedDate = arg.ToString("dd/MM/yyyy");
-            // If a date appears more than once, the first entry wins.
-            var list = Details.WorkingStatusList.FirstOrDefault(x => x.Date == CurrentSelectedDate);
+            // becomes "05"), with slashes whatever the device culture.
+            var CurrentSelectedDate = arg.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+            // If a date appears more than once, the first entry wins. Without details (the
+            // attendance request failed) no day matches.
+            var list = Details?.WorkingStatusList.FirstOrDefault(x => x.Date == CurrentSelectedDate);
             if (list != null)
             {
 
@@ -123,8 +120,7 @@ namespace HRMSApp.ViewModels
             if (obj != null && obj.ContainsKey("Details"))
             {
                 var data = (AttendenceModel)obj["Details"];
-                // Details is set even when null, so DateChosen depends on this key having been
-                // passed.
+                // Details is set even when null; DateChosen then matches no day.
                 Details = data;
                 if (data != null)
                 {

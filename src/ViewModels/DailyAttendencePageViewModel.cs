@@ -57,6 +57,9 @@ namespace HRMSApp.ViewModels
             {
                 return new Base.RelayCommandWithArgsAsync<object>(async (arg) =>
                 {
+                    // No month has been requested yet (the months failed to load): nothing to show.
+                    if (BindedMonth == null)
+                        return;
                     IDictionary<string, object> param = new Dictionary<string, object>();
                     param.Add("Details", AttendenceDetails);
                     // Passes a new MonthsModel built from BindedMonth, the month whose figures
@@ -83,7 +86,7 @@ namespace HRMSApp.ViewModels
         {
             base.OnAppearing();
             // The flag is cleared only after BindData starts; since BindData is async void, the
-            // flag is already false before its call finishes.
+            // flag is already false before its call finishes, and a failed load sets it again.
             if (_isFirstTIme)
             {
                 BindData();
@@ -100,18 +103,24 @@ namespace HRMSApp.ViewModels
                     var response = await CustomProxy.GetTopMonths(new DashboardAPiRequestModel() { CompanyCode = Assets.Helpers.Settings.UserDetails.CompanyCode, EmployeeId = Assets.Helpers.Settings.UserDetails.EmployeeId, CompanyID = Assets.Helpers.Settings.UserDetails.CompanyId });
                     if (response != null && response.data != null && response.data.Count > 0)
                     {
-                        // When the server returns no months, the previous Months collection is
-                        // kept.
                         Months = new ObservableCollection<MonthsModel>(response.data);
                     }
-                    // With no months at all SelectedMonth becomes null, and BindLeaveDetails then
-                    // throws on SelectedMonth.Id inside its own catch, so nothing is shown.
+                    else
+                    {
+                        // Without months there is nothing to show: the user is told, and the next
+                        // appearance asks again.
+                        _isFirstTIme = true;
+                        ShowResponseMessage(response);
+                        return;
+                    }
                     SelectedMonth = Months.FirstOrDefault();
                     BindLeaveDetails();
                 }
             }
             catch (Exception)
             {
+                _isFirstTIme = true;
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 
@@ -147,6 +156,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 

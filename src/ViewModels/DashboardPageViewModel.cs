@@ -95,8 +95,8 @@ namespace HRMSApp.ViewModels
 
         /// <summary>
         /// The fixed tiles always appear; the others depend on a flag each. Add order is display
-        /// order. If Settings.UserDetails is null, the exception is caught and the profile load
-        /// never runs.
+        /// order. If Settings.UserDetails is null, the exception is caught, the profile load never
+        /// runs and the next appearance tries again.
         /// </summary>
         public async void BindData()
         {
@@ -139,7 +139,9 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
-
+                // The next appearance builds the tiles again.
+                IsLoaded = false;
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
         /// <summary>
@@ -177,7 +179,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
-
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
 
         }

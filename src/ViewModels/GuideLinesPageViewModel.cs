@@ -73,7 +73,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
-
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
     }

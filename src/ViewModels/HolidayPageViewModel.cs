@@ -64,7 +64,7 @@ namespace HRMSApp.ViewModels
 
         /// <summary>
         /// Async void so it can be started from OnAppearing without awaiting; any exception is
-        /// swallowed, leaving the previous list and notice unchanged.
+        /// caught with a toast, leaving the previous list and notice unchanged.
         /// </summary>
         async void BindData()
         {
@@ -106,7 +106,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
-
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
     }

@@ -374,6 +374,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 
@@ -409,6 +410,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 

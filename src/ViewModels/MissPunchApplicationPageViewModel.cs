@@ -331,6 +331,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 
@@ -369,6 +370,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -232,10 +233,16 @@ namespace HRMSApp.ViewModels
                     var result = await CustomProxy.GetMyProfile(param);
                     // On a failed call or missing data, ProfileDetail keeps its previous value. On
                     // first load that value is null. The Bind methods then fail inside their own
-                    // try blocks, and their lists keep what they held before.
+                    // try blocks, and their lists keep what they held before. The user is told, and
+                    // the next appearance loads again.
                     if (result != null && result.Result && result.Data != null)
                     {
                         ProfileDetail = result.Data;
+                    }
+                    else
+                    {
+                        IsLoaded = false;
+                        ShowResponseMessage(result);
                     }
 
                     BindMasterDetails();
@@ -252,7 +259,8 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception ex)
             {
-
+                IsLoaded = false;
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
         /// <summary>
@@ -266,10 +274,10 @@ namespace HRMSApp.ViewModels
 
                 // Nullable dates without a value become empty here. Dates that hold MinValue are
                 // blanked below.
-                var DOC = ProfileDetail.DOC.HasValue ? ProfileDetail.DOC.Value.ToString("dd/MM/yyyy") : string.Empty;
-                var DOJ = ProfileDetail.DOJ.HasValue ? ProfileDetail.DOJ.Value.ToString("dd/MM/yyyy") : string.Empty;
-                var PFAppleDate = ProfileDetail.PFAppleDate.HasValue ? ProfileDetail.PFAppleDate.Value.ToString("dd/MM/yyyy") : string.Empty;
-                var DOL = ProfileDetail.DOL.HasValue ? ProfileDetail.DOL.Value.ToString("dd/MM/yyyy") : string.Empty;
+                var DOC = ProfileDetail.DOC.HasValue ? ProfileDetail.DOC.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : string.Empty;
+                var DOJ = ProfileDetail.DOJ.HasValue ? ProfileDetail.DOJ.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : string.Empty;
+                var PFAppleDate = ProfileDetail.PFAppleDate.HasValue ? ProfileDetail.PFAppleDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : string.Empty;
+                var DOL = ProfileDetail.DOL.HasValue ? ProfileDetail.DOL.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : string.Empty;
 
                 MasterDetailsList = new ObservableCollection<ProfileDisplayModel>();
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Name", Description = ProfileDetail.Name });
@@ -280,7 +288,7 @@ namespace HRMSApp.ViewModels
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Date of Birth", Description = ProfileDetail.DOB.ToShortDateString() });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Father Name", Description = ProfileDetail.FatherName });
                 MasterDetailsList.Add(new ProfileDisplayModel { Title = "Spouse Name", Description = ProfileDetail.SpouseName });
-                // The dates above are formatted with the same "dd/MM/yyyy" pattern, so
+                // The dates above are formatted with the same invariant "dd/MM/yyyy" pattern, so
                 // DateTime.MinValue comes out as "01/01/0001". Such dates count as not set and
                 // show blank. Keep the pattern and this literal in step, or unset dates will show
                 // as year 1.
@@ -372,7 +380,7 @@ namespace HRMSApp.ViewModels
                 // A bool flag is always shown as Yes or No. There is no blank state here.
                 list.Add(new ProfileDisplayModel { Title = "Has Two Wheeler", Description = ProfileDetail.Passport.TwoWheeler ? "Yes" : "No" });
                 list.Add(new ProfileDisplayModel { Title = "Has Four Wheeler", Description = ProfileDetail.Passport.FourWheeler ? "Yes" : "No" });
-                list.Add(new ProfileDisplayModel { Title = "Marital Status", Description = ProfileDetail.PersonalDetail.MartialStatus });
+                list.Add(new ProfileDisplayModel { Title = "Marital Status", Description = ProfileDetail.PersonalDetail?.MartialStatus });
                 list.Add(new ProfileDisplayModel { Title = "Drug Issue Date", Description = ProfileDetail.Passport.DrugIssueDate });
                 list.Add(new ProfileDisplayModel { Title = "Drug Expiry Date", Description = ProfileDetail.Passport.DrugExpiryDate });
 
@@ -429,20 +437,21 @@ namespace HRMSApp.ViewModels
                             break;
                         case "QUALIFICATION":
                             // From here on the view binds straight to the server's collections on
-                            // ProfileDetail, not to a copy built by this class.
-                            profileDispaly.DisplayList = ProfileDetail.Qualifications;
+                            // ProfileDetail, not to a copy built by this class; without a profile
+                            // the view is empty.
+                            profileDispaly.DisplayList = ProfileDetail?.Qualifications;
                             var qualificationdetailsview = new QualificationView();
                             qualificationdetailsview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(qualificationdetailsview);
                             break;
                         case "FAMILY MEMBERS":
-                            profileDispaly.DisplayList = ProfileDetail.FamilyMembers;
+                            profileDispaly.DisplayList = ProfileDetail?.FamilyMembers;
                             var familymembersview = new FamilyMembersView();
                             familymembersview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(familymembersview);
                             break;
                         case "WORK EXPERIENCE":
-                            profileDispaly.DisplayList = ProfileDetail.WokingCompanies;
+                            profileDispaly.DisplayList = ProfileDetail?.WokingCompanies;
                             var workingCompaniesview = new WorkingCompaniesView();
                             workingCompaniesview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(workingCompaniesview);
@@ -451,36 +460,36 @@ namespace HRMSApp.ViewModels
                             // Each document gets this view model's tap command so its item
                             // template can bind a tap to it. All here is only a loop, and its
                             // lambda always returns true.
-                            ProfileDetail.Documents.All(s =>
+                            ProfileDetail?.Documents.All(s =>
                             {
                                 s.OpenFileTapCommand = OpenFileTapCommand;
                                 return true;
                             });
-                            profileDispaly.DisplayList = ProfileDetail.Documents;
+                            profileDispaly.DisplayList = ProfileDetail?.Documents;
                             var documentsview = new DocumentsView();
                             documentsview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(documentsview);
                             break;
                         case "HOBBIES":
-                            profileDispaly.DisplayList = ProfileDetail.Hobbies;
+                            profileDispaly.DisplayList = ProfileDetail?.Hobbies;
                             var hobbiesview = new HobbiesView();
                             hobbiesview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(hobbiesview);
                             break;
                         case "ACHIVEMENTS":
-                            profileDispaly.DisplayList = ProfileDetail.Achievements;
+                            profileDispaly.DisplayList = ProfileDetail?.Achievements;
                             var achievementsview = new AchievementsView();
                             achievementsview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(achievementsview);
                             break;
                         case "SKILLS":
-                            profileDispaly.DisplayList = ProfileDetail.Skills;
+                            profileDispaly.DisplayList = ProfileDetail?.Skills;
                             var skillsview = new SkillView();
                             skillsview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(skillsview);
                             break;
                         case "MEDICAL INSURANCE":
-                            profileDispaly.DisplayList = ProfileDetail.MedicalPolicies;
+                            profileDispaly.DisplayList = ProfileDetail?.MedicalPolicies;
                             var medicalview = new MedicalPoliciesView();
                             medicalview.BindingContext = profileDispaly;
                             StackLayout.Children.Add(medicalview);

@@ -154,6 +154,7 @@ namespace HRMSApp.ViewModels
             get { return _toLeaveType; }
             set
             {
+                _toLeaveType = value;
                 OnPropertyChanged("ToLeaveType");
             }
         }
@@ -487,6 +488,9 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                // The next appearance loads again.
+                IsFirstTime = true;
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 
@@ -560,8 +564,12 @@ namespace HRMSApp.ViewModels
                     return;
                 }
                 // This counts calendar days between the dates, with times ignored. A negative
-                // count matches no branch, so LeaveDays keeps its previous value.
+                // count matches no branch below and counts no days.
                 int numberOfDays = (ToLeaveDate.Date - FromLeaveDate.Date).Days;
+                if (numberOfDays < 0)
+                {
+                    LeaveDays = 0;
+                }
                 switch (SelectedFromLeaveType)
                 {
                     // The half-day rules are as follows. First to second half counts every day in
@@ -719,6 +727,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 

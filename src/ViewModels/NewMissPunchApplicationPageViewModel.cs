@@ -337,8 +337,7 @@ namespace HRMSApp.ViewModels
         /// <summary>
         /// Builds the request from the user details and the approver id stored in preferences, then
         /// sends it. A toast and a pop happen only when Data is exactly 1. Every other outcome
-        /// shows a popup that prefers Messages over Message. Exceptions are swallowed, so a failed
-        /// call gives no feedback.
+        /// shows a popup that prefers Messages over Message. An exception shows a toast.
         /// </summary>
         public async Task SubmitMissPunchApplication()
         {
@@ -424,6 +423,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 

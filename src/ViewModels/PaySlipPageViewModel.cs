@@ -62,7 +62,7 @@ namespace HRMSApp.ViewModels
         #region Commands
         /// <summary>
         /// BindPaySlipDetails is not awaited, so the command finishes before the payslip loads. Its
-        /// errors are swallowed inside that method.
+        /// errors are caught inside that method.
         /// </summary>
         public ICommand PaySlipCommand => new RelayCommandWithArgsAsync<string>(async arg =>
         {
@@ -124,6 +124,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
 
@@ -143,6 +144,9 @@ namespace HRMSApp.ViewModels
                     employeePayslipRequest.EmployeeID = Settings.UserDetails.EmployeeId;
                     employeePayslipRequest.CompanyID = Settings.UserDetails.CompanyId;
                     employeePayslipRequest.MonthID = SelectedPaySlipMonth.Id;
+                    // Cleared first, so a failed request shows no payslip rather than the previous
+                    // month's.
+                    PayslipDetail = null;
                     using (var dialogLoader = UserDialogs.Instance.Loading("Loading...."))
                     {
                         var response = await CustomProxy.GetEmployeePayslip(employeePayslipRequest);
@@ -153,8 +157,8 @@ namespace HRMSApp.ViewModels
                         {
                             if (response.Result == true)
                             {
-                                // PayslipDetail is updated only on success with data. Otherwise
-                                // the previous month's payslip stays on screen.
+                                // PayslipDetail is set only on success with data. Otherwise no
+                                // payslip is shown.
                                 if (response.Data != null)
                                 {
                                     PayslipDetail = response.Data;
@@ -166,6 +170,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
+                UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }
         #endregion

@@ -78,6 +78,28 @@ namespace HRMSApp.Tests
         }
 
         /// <summary>
+        /// Opens the holidays from the side menu and goes back: the screen shown before appears
+        /// again.
+        /// </summary>
+        public string AwayAndBack()
+        {
+            Phone.Menu();
+            Phone.Tap(Phone.Find("tap HOLIDAY"));
+            return Phone.Back();
+        }
+
+        /// <summary>
+        /// Makes the server refuse the app's calls (as after a server fault) until the returned
+        /// action puts the saved token back.
+        /// </summary>
+        public static Action RefuseCalls()
+        {
+            var token = HRMSApp.Assets.Helpers.Settings.ServiceToken;
+            HRMSApp.Assets.Helpers.Settings.ServiceToken = "expired";
+            return () => HRMSApp.Assets.Helpers.Settings.ServiceToken = token;
+        }
+
+        /// <summary>
         /// A local port that nothing listens on now.
         /// </summary>
         public static int FreePort()

@@ -68,7 +68,11 @@ namespace HRMSApp.Tests
             {
                 var phone = session.Phone;
                 session.Login("rverma", "Rahul@123");
-                var screen = phone.Tap(phone.Find("tap MY PROFILE"));
+                // A refused profile is told, and the page loads when it appears again.
+                var restore = RefuseCalls();
+                Assert.Contains("-- toast: Login expired", phone.Tap(phone.Find("tap MY PROFILE")));
+                restore();
+                var screen = session.AwayAndBack();
                 Assert.Equal("Information Technology", After(screen, "Department"));
                 Assert.Equal("Senior Software Engineer", After(screen, "Designation"));
 
@@ -136,7 +140,7 @@ namespace HRMSApp.Tests
                 var phone = session.Phone;
                 session.Login("rverma", "Rahul@123");
                 // A token the server no longer accepts: every list call is refused without data.
-                HRMSApp.Assets.Helpers.Settings.ServiceToken = "expired";
+                RefuseCalls();
                 foreach (var item in new[] { "BIRTHDAY", "HOLIDAY", "GUIDELINES", "ANNOUNCEMENT", "NEWS", "NEWSLETTER" })
                 {
                     var screen = Open(phone, item);

@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Xamarin.Forms;
 using Xunit;
+using static HRMSApp.Tests.AppSession;
 
 namespace HRMSApp.Tests
 {
@@ -98,6 +100,13 @@ namespace HRMSApp.Tests
                 AssertPayslip(screen, Month(1));
                 screen = phone.Tap(phone.Find("button Show"));
                 AssertPayslip(screen, Month(2));
+
+                // A month whose payslip fails to load shows none, not the last one's.
+                RefuseCalls();
+                phone.Pick(phone.Find("picker Select Month"), names[2]);
+                screen = phone.Tap(phone.Find("button Show"));
+                Assert.DoesNotContain("Basic Salary", screen);
+                Assert.DoesNotContain("ICICI Bank", screen);
             }
         }
 
@@ -108,7 +117,13 @@ namespace HRMSApp.Tests
             {
                 var phone = session.Phone;
                 session.Login("rverma", "Rahul@123");
+                // Months that fail to load are told, and load when the page appears again.
+                var restore = RefuseCalls();
                 var screen = phone.Tap(phone.Find("tap DAILY ATTENDANCE"));
+                Assert.Contains("-- toast: Login expired", screen);
+                Assert.Contains("picker Select Month: (none)", screen);
+                restore();
+                screen = session.AwayAndBack();
                 var names = Enumerable.Range(0, 4).Select(i => Month(i).ToString("MMMM yyyy", Inv)).ToArray();
                 Assert.Contains("== Daily Attendance ==", screen);
                 Assert.Contains("picker Select Month: " + names[0] + " {" + string.Join(" | ", names) + "}", screen);
@@ -124,6 +139,8 @@ namespace HRMSApp.Tests
             {
                 var phone = session.Phone;
                 session.Login("rverma", "Rahul@123");
+                // A phone set to German, whose dates take dots: the server's dates keep slashes.
+                Device.BeginInvokeOnMainThread(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
                 phone.Tap(phone.Find("tap DAILY ATTENDANCE"));
                 phone.Pick(phone.Find("picker Select Month"), Month(1).ToString("MMMM yyyy", Inv));
                 phone.Tap(phone.Find("button Show"));
