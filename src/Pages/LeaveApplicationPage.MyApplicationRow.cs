@@ -23,16 +23,16 @@ namespace HRMSApp.Pages
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) });
 
 
-                var from = new Label();
-                from.SetValue(Grid.ColumnProperty, 0);
+                var dateLabel = new Label();
+                dateLabel.SetValue(Grid.ColumnProperty, 0);
                 // The date is shown as day-month-year with dashes, whatever the device culture.
-                from.SetBinding(Label.TextProperty, new Binding(path: "LeaveAppDate", stringFormat: "{0:dd-MM-yyyy}"));
-                from.VerticalOptions = LayoutOptions.CenterAndExpand;
+                dateLabel.SetBinding(Label.TextProperty, new Binding(path: "LeaveAppDate", stringFormat: "{0:dd-MM-yyyy}"));
+                dateLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
                 // Dynamic resources are looked up by key at runtime and follow later changes to
                 // the app resources, so these keys must exist there.
-                from.SetDynamicResource(StyleProperty, "BlackBoldLabel");
-                from.SetDynamicResource(Label.FontSizeProperty, "FontSize14");
-                grid.Children.Add(from);
+                dateLabel.SetDynamicResource(StyleProperty, "BlackBoldLabel");
+                dateLabel.SetDynamicResource(Label.FontSizeProperty, "FontSize14");
+                grid.Children.Add(dateLabel);
 
 
 
@@ -44,14 +44,14 @@ namespace HRMSApp.Pages
                 leaveType.SetDynamicResource(Label.FontSizeProperty, "FontSize14");
                 grid.Children.Add(leaveType);
 
-                var to = new Label();
-                to.SetValue(Grid.ColumnProperty, 2);
-                to.SetBinding(Label.TextProperty, new Binding("Days"));
-                to.VerticalOptions = LayoutOptions.CenterAndExpand;
-                to.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                to.SetDynamicResource(StyleProperty, "BlackBoldLabel");
-                to.SetDynamicResource(Label.FontSizeProperty, "FontSize14");
-                grid.Children.Add(to);
+                var daysLabel = new Label();
+                daysLabel.SetValue(Grid.ColumnProperty, 2);
+                daysLabel.SetBinding(Label.TextProperty, new Binding("Days"));
+                daysLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
+                daysLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                daysLabel.SetDynamicResource(StyleProperty, "BlackBoldLabel");
+                daysLabel.SetDynamicResource(Label.FontSizeProperty, "FontSize14");
+                grid.Children.Add(daysLabel);
 
 
 

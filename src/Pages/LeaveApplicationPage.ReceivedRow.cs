@@ -37,7 +37,7 @@ namespace HRMSApp.Pages
 
             // Star widths split the row 2:1:1:1, so the date takes two fifths of the width and
             // each other column one fifth.
-            var headers = new Grid()
+            var rowGrid = new Grid()
             {
                 Padding = 10,
                 VerticalOptions = LayoutOptions.Start,
@@ -55,20 +55,20 @@ namespace HRMSApp.Pages
                     { viewButton, 3, 0 },
                 }
             };
-            var para = new BoxView { Margin = new Thickness(0, 0, 0, 0), HeightRequest = 1 };
+            var divider = new BoxView { Margin = new Thickness(0, 0, 0, 0), HeightRequest = 1 };
             // Row 1 applies only inside a grid; the divider sits in a StackLayout, which stacks it
             // under the grid whatever this row value is.
-            Grid.SetRow(para, 1);
-            para.SetDynamicResource(VisualElement.StyleProperty, "PaySlipBorder");
+            Grid.SetRow(divider, 1);
+            divider.SetDynamicResource(VisualElement.StyleProperty, "PaySlipBorder");
 
-            var headerLayout = new StackLayout
+            var rowLayout = new StackLayout
             {
                 Children = {
-                        headers,
-                        para,
+                        rowGrid,
+                        divider,
                     },
             };
-            return headerLayout;
+            return rowLayout;
         }
     }
 }

@@ -29,7 +29,7 @@ namespace HRMSApp.Pages
         {
             return new DataTemplate(() =>
             {
-                Grid Maingrid = new Grid
+                Grid rowGrid = new Grid
                 {
                     ColumnDefinitions =
                     {
@@ -62,18 +62,18 @@ namespace HRMSApp.Pages
 
                 // Dates are shown day-month-year.
                 Label applicationDateLabel = CreateCellLabel(0, new Binding("ApplicationDate", stringFormat: "{0:dd-MM-yyyy}"));
-                Maingrid.Children.Add(applicationDateLabel);
+                rowGrid.Children.Add(applicationDateLabel);
 
                 Label missPunchDateLabel = CreateCellLabel(1, new Binding("MissPunchDate", stringFormat: "{0:dd-MM-yyyy}"));
-                Maingrid.Children.Add(missPunchDateLabel);
+                rowGrid.Children.Add(missPunchDateLabel);
 
                 // No format is given, so the time's own string form is shown.
                 Label timeInLabel = CreateCellLabel(2, new Binding("TimeIn"));
-                Maingrid.Children.Add(timeInLabel);
+                rowGrid.Children.Add(timeInLabel);
 
                 Label timeOutLabel = CreateCellLabel(3, new Binding("TimeOut"));
                 timeOutLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                Maingrid.Children.Add(timeOutLabel);
+                rowGrid.Children.Add(timeOutLabel);
 
                 ImageButton viewButton = new ImageButton
                 {
@@ -90,7 +90,7 @@ namespace HRMSApp.Pages
                 viewButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext.ViewApplicationCommand", source: MyAppliListView));
                 // Passes the whole row item, so the command receives the request that was tapped.
                 viewButton.SetBinding(ImageButton.CommandParameterProperty, new Binding("."));
-                Maingrid.Children.Add(viewButton);
+                rowGrid.Children.Add(viewButton);
 
                 BoxView borderView = new BoxView
                 {
@@ -101,11 +101,11 @@ namespace HRMSApp.Pages
                 Grid.SetRow(borderView, 1);
                 borderView.SetDynamicResource(VisualElement.StyleProperty, "PaySlipBorder");
 
-                var viewCell = new StackLayout
+                var rowLayout = new StackLayout
                 {
-                    Children = { Maingrid, borderView }
+                    Children = { rowGrid, borderView }
                 };
-                return viewCell;
+                return rowLayout;
             });
         }
 

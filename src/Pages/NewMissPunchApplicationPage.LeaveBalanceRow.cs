@@ -4,7 +4,7 @@ namespace HRMSApp.Pages
 {
     public partial class NewMissPunchApplicationPage : HRMSApp.Pages.Base.CustomPage
     {
-        private sealed partial class gs
+        private sealed partial class LeaveBalanceRowTemplate
         {
             /// <summary>
             /// Builds a fresh row view on each call, one grid of six bound labels above a thin

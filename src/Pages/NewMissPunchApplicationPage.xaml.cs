@@ -18,7 +18,7 @@ namespace HRMSApp.Pages
         /// <summary>
         /// Row factory for the leave balance list; each call builds a new row.
         /// </summary>
-        private object LoadMemberLeaveTemplate() => new gs().LoadDataTemplate();
+        private object LoadMemberLeaveTemplate() => new LeaveBalanceRowTemplate().LoadDataTemplate();
 
         /// <summary>
         /// Builds the whole page in code. Every binding path is resolved against the BindingContext

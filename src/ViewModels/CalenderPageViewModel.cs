@@ -80,11 +80,11 @@ namespace HRMSApp.ViewModels
             var CurrentSelectedDate = arg.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             // If a date appears more than once, the first entry wins. Without details (the
             // attendance request failed) no day matches.
-            var list = Details?.WorkingStatusList.FirstOrDefault(x => x.Date == CurrentSelectedDate);
-            if (list != null)
+            var selectedDay = Details?.WorkingStatusList.FirstOrDefault(x => x.Date == CurrentSelectedDate);
+            if (selectedDay != null)
             {
 
-                SelectedDate = list;
+                SelectedDate = selectedDay;
             }
             else
             {
@@ -102,12 +102,12 @@ namespace HRMSApp.ViewModels
             base.Init(args);
             // Args must be a Dictionary<string, object> or null; any other type throws
             // InvalidCastException.
-            var obj = (Dictionary<string, Object>)args;
+            var values = (Dictionary<string, Object>)args;
 
 
-            if (obj != null && obj.ContainsKey("SelectedMonth"))
+            if (values != null && values.ContainsKey("SelectedMonth"))
             {
-                var data = (MonthsModel)obj["SelectedMonth"];
+                var data = (MonthsModel)values["SelectedMonth"];
 
                 if (data != null)
                 {
@@ -117,9 +117,9 @@ namespace HRMSApp.ViewModels
                     LastDate = DateTime.ParseExact(data.end_date, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                 }
             }
-            if (obj != null && obj.ContainsKey("Details"))
+            if (values != null && values.ContainsKey("Details"))
             {
-                var data = (AttendenceModel)obj["Details"];
+                var data = (AttendenceModel)values["Details"];
                 // Details is set even when null; DateChosen then matches no day.
                 Details = data;
                 if (data != null)

@@ -29,7 +29,7 @@ namespace HRMSApp.ViewModels
         /// Months load only on first appearance, so returning from the calendar keeps the chosen
         /// month and its summary.
         /// </summary>
-        bool _isFirstTIme = true;
+        bool _isFirstTime = true;
 
         public ObservableCollection<MonthsModel> Months { get { return _months; } set { _months = value; OnPropertyChanged("Months"); } }
         public MonthsModel SelectedMonth { get { return _selectedMonth; } set { _selectedMonth = value; OnPropertyChanged("SelectedMonth"); } }
@@ -87,10 +87,10 @@ namespace HRMSApp.ViewModels
             base.OnAppearing();
             // The flag is cleared only after BindData starts; since BindData is async void, the
             // flag is already false before its call finishes, and a failed load sets it again.
-            if (_isFirstTIme)
+            if (_isFirstTime)
             {
                 BindData();
-                _isFirstTIme = false;
+                _isFirstTime = false;
             }
         }
 
@@ -109,7 +109,7 @@ namespace HRMSApp.ViewModels
                     {
                         // Without months there is nothing to show: the user is told, and the next
                         // appearance asks again.
-                        _isFirstTIme = true;
+                        _isFirstTime = true;
                         ShowResponseMessage(response);
                         return;
                     }
@@ -119,7 +119,7 @@ namespace HRMSApp.ViewModels
             }
             catch (Exception)
             {
-                _isFirstTIme = true;
+                _isFirstTime = true;
                 UserDialogs.Instance.Toast("Something went wrong!!!");
             }
         }

@@ -61,13 +61,13 @@ namespace HRMSApp.ViewModels
             Title = "DASHBOARD";
             // args must be null or an IDictionary<string, object>. With null, the saved-user
             // restore below is skipped.
-            var MainValues = (IDictionary<string, object>)args;
-            if (MainValues != null)
+            var values = (IDictionary<string, object>)args;
+            if (values != null)
             {
                 // Only the presence of the key matters; its value is never read. It rebuilds
                 // Settings.UserDetails from the saved JSON so BindData and BindProfileData have a
                 // user to read.
-                if (MainValues.ContainsKey("HandlebgLogin"))
+                if (values.ContainsKey("HandlebgLogin"))
                 {
                     if (Settings.SavedDetails != null)
                     {
@@ -158,14 +158,14 @@ namespace HRMSApp.ViewModels
                 req.EmployeeID = Settings.UserDetails.EmployeeId;
                 using (UserDialogs.Instance.Loading("Loading...."))
                 {
-                    var data2 = await CustomProxy.GetMyProfile(req);
+                    var profileResponse = await CustomProxy.GetMyProfile(req);
                     // The profile fields change only when the call reports success with data.
                     // Otherwise the previous values stay on screen.
-                    if (data2 != null && data2.Result)
+                    if (profileResponse != null && profileResponse.Result)
                     {
-                        if (data2.Data != null)
+                        if (profileResponse.Data != null)
                         {
-                            ProfileDetail = data2.Data;
+                            ProfileDetail = profileResponse.Data;
                             Designation = ProfileDetail.Designation;
                             Division = ProfileDetail.Division;
                             // The approver id and name are kept in Xamarin.Essentials Preferences,

@@ -61,18 +61,18 @@ namespace HRMSApp.ViewModels
             Title = "LEAVE APPLICATION DETAIL";
             // args must be null or an IDictionary<string, object>; any other type makes this cast
             // throw.
-            var disct = (IDictionary<string, object>)args;
-            if (disct != null && disct.Count > 0 && disct["data"] != null)
+            var values = (IDictionary<string, object>)args;
+            if (values != null && values.Count > 0 && values["data"] != null)
             {
-                LeaveAppliDetails = (LeaveAppliDetails)disct["data"];
+                LeaveAppliDetails = (LeaveAppliDetails)values["data"];
             }
 
 
-            if (disct != null && disct.Count > 0 && disct.ContainsKey("ViewAcceptRejectButton"))
+            if (values != null && values.Count > 0 && values.ContainsKey("ViewAcceptRejectButton"))
             {
                 // The stored value must be a boxed bool; when the key is absent, the button flag
                 // keeps its default of false.
-                ViewAcceptRejectButton = (bool)disct["ViewAcceptRejectButton"];
+                ViewAcceptRejectButton = (bool)values["ViewAcceptRejectButton"];
             }
         }
 

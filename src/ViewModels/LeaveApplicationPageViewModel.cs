@@ -167,7 +167,7 @@ namespace HRMSApp.ViewModels
         /// Guards the one-time filling of the status list so returning to the page keeps the user's
         /// chosen status.
         /// </summary>
-        bool _isFirstTIme = true;
+        bool _isFirstTime = true;
 
         public ICommand NewLeaveApplicationCommand
         {
@@ -302,7 +302,7 @@ namespace HRMSApp.ViewModels
         {
             try
             {
-                if (_isFirstTIme)
+                if (_isFirstTime)
                 {
                     LeaveStatus = new ObservableCollection<string>();
                     LeaveStatus.Add("Submitted");
@@ -312,7 +312,7 @@ namespace HRMSApp.ViewModels
                     // Assigning through the property already triggers a load, so the first
                     // appearance loads the active list twice.
                     SelectedLeaveStatus = LeaveStatus.FirstOrDefault();
-                    _isFirstTIme = false;
+                    _isFirstTime = false;
                 }
                 if (IsMyAppliView)
                     BindLeaveDetails();

@@ -253,14 +253,14 @@ namespace HRMSApp.ViewModels
             BindData();
         }
 
-        bool _isFirstTIme = true;
+        bool _isFirstTime = true;
         public void BindData()
         {
             try
             {
                 // The status list and default selection are built only once, so the user's chosen
                 // status survives returning from another screen.
-                if (_isFirstTIme)
+                if (_isFirstTime)
                 {
                     MissPunchStatus = new ObservableCollection<string>();
                     MissPunchStatus.Add("Submitted");
@@ -271,7 +271,7 @@ namespace HRMSApp.ViewModels
                     // Setting the selection here already starts a load, so the first call loads
                     // the current view twice.
                     SelectedMissPunchStatus = MissPunchStatus.FirstOrDefault();
-                    _isFirstTIme = false;
+                    _isFirstTime = false;
                 }
                 if (IsMyAppliView)
                 {

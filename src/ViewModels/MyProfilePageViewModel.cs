@@ -398,15 +398,15 @@ namespace HRMSApp.ViewModels
         /// </summary>
         public void AddLayout(string Name)
         {
-            var StackLayout = MyProfilePage.FindByName<StackLayout>("ProfileContainer");
+            var profileContainer = MyProfilePage.FindByName<StackLayout>("ProfileContainer");
             // A fresh binding wrapper is made on every tab switch, so each view gets its own
             // BindingContext pointing at the current list.
-            var profileDispaly = new ProfileDisplayList();
-            if (StackLayout != null)
+            var profileDisplay = new ProfileDisplayList();
+            if (profileContainer != null)
             {
                 // Clearing first keeps a single sub-view in the container. Switching tabs replaces
                 // the previous view instead of stacking under it.
-                StackLayout.Children.Clear();
+                profileContainer.Children.Clear();
 
                 if (Name != null)
                 {
@@ -416,45 +416,45 @@ namespace HRMSApp.ViewModels
                     switch (Name)
                     {
                         case "MASTER DETAILS":
-                            profileDispaly.DisplayList = MasterDetailsList;
+                            profileDisplay.DisplayList = MasterDetailsList;
                             var masterdetailsview = new MasterDetailsView();
-                            masterdetailsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(masterdetailsview);
+                            masterdetailsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(masterdetailsview);
                             break;
                         case "PERSONAL DETAILS":
-                            profileDispaly.DisplayList = PersonalDetailsList;
+                            profileDisplay.DisplayList = PersonalDetailsList;
                             var personaldetailsview = new PersonalDetailsView();
-                            personaldetailsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(personaldetailsview);
+                            personaldetailsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(personaldetailsview);
                             break;
                         case "PASSPORT DETAILS":
-                            profileDispaly.DisplayList = PassportDetailsList;
+                            profileDisplay.DisplayList = PassportDetailsList;
                             // Passport rows have the same Title/Description shape as personal
                             // rows, so the personal view is reused for them.
                             var passportdetailsview = new PersonalDetailsView();
-                            passportdetailsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(passportdetailsview);
+                            passportdetailsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(passportdetailsview);
                             break;
                         case "QUALIFICATION":
                             // From here on the view binds straight to the server's collections on
                             // ProfileDetail, not to a copy built by this class; without a profile
                             // the view is empty.
-                            profileDispaly.DisplayList = ProfileDetail?.Qualifications;
+                            profileDisplay.DisplayList = ProfileDetail?.Qualifications;
                             var qualificationdetailsview = new QualificationView();
-                            qualificationdetailsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(qualificationdetailsview);
+                            qualificationdetailsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(qualificationdetailsview);
                             break;
                         case "FAMILY MEMBERS":
-                            profileDispaly.DisplayList = ProfileDetail?.FamilyMembers;
+                            profileDisplay.DisplayList = ProfileDetail?.FamilyMembers;
                             var familymembersview = new FamilyMembersView();
-                            familymembersview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(familymembersview);
+                            familymembersview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(familymembersview);
                             break;
                         case "WORK EXPERIENCE":
-                            profileDispaly.DisplayList = ProfileDetail?.WokingCompanies;
+                            profileDisplay.DisplayList = ProfileDetail?.WokingCompanies;
                             var workingCompaniesview = new WorkingCompaniesView();
-                            workingCompaniesview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(workingCompaniesview);
+                            workingCompaniesview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(workingCompaniesview);
                             break;
                         case "DOCUMENT ATTACHMENT":
                             // Each document gets this view model's tap command so its item
@@ -465,34 +465,34 @@ namespace HRMSApp.ViewModels
                                 s.OpenFileTapCommand = OpenFileTapCommand;
                                 return true;
                             });
-                            profileDispaly.DisplayList = ProfileDetail?.Documents;
+                            profileDisplay.DisplayList = ProfileDetail?.Documents;
                             var documentsview = new DocumentsView();
-                            documentsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(documentsview);
+                            documentsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(documentsview);
                             break;
                         case "HOBBIES":
-                            profileDispaly.DisplayList = ProfileDetail?.Hobbies;
+                            profileDisplay.DisplayList = ProfileDetail?.Hobbies;
                             var hobbiesview = new HobbiesView();
-                            hobbiesview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(hobbiesview);
+                            hobbiesview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(hobbiesview);
                             break;
                         case "ACHIVEMENTS":
-                            profileDispaly.DisplayList = ProfileDetail?.Achievements;
+                            profileDisplay.DisplayList = ProfileDetail?.Achievements;
                             var achievementsview = new AchievementsView();
-                            achievementsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(achievementsview);
+                            achievementsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(achievementsview);
                             break;
                         case "SKILLS":
-                            profileDispaly.DisplayList = ProfileDetail?.Skills;
+                            profileDisplay.DisplayList = ProfileDetail?.Skills;
                             var skillsview = new SkillView();
-                            skillsview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(skillsview);
+                            skillsview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(skillsview);
                             break;
                         case "MEDICAL INSURANCE":
-                            profileDispaly.DisplayList = ProfileDetail?.MedicalPolicies;
+                            profileDisplay.DisplayList = ProfileDetail?.MedicalPolicies;
                             var medicalview = new MedicalPoliciesView();
-                            medicalview.BindingContext = profileDispaly;
-                            StackLayout.Children.Add(medicalview);
+                            medicalview.BindingContext = profileDisplay;
+                            profileContainer.Children.Add(medicalview);
                             break;
                         default:
                             break;

@@ -526,7 +526,7 @@ namespace HRMSApp.ViewModels
                 SelectedShortLeaveToHours = (ShortLeaveToHours[index]);
                 // This converts the selected strings to numbers. A null or non-numeric minute
                 // stops the method here, before any end time is written.
-                TimeSpan dateTime = new TimeSpan(Convert.ToInt32(hour), Convert.ToInt32(SelectedShortLeaveFromMinutes), 0);
+                TimeSpan fromTime = new TimeSpan(Convert.ToInt32(hour), Convert.ToInt32(SelectedShortLeaveFromMinutes), 0);
 
 
                 // The allowance is split on '.', so only the first short-leave entry is read. The
@@ -542,11 +542,11 @@ namespace HRMSApp.ViewModels
                 }
                 // This adds the start hour, the allowance and the start minutes. Example: a start
                 // of 09:15 with 1.5 gives 10:50, then 11:05. TimeSpan carries minutes past 59 into
-                // hours. A sum of 24 hours or more wraps, because only d.Hours is shown.
-                var d = new TimeSpan(hours, minutes.Length > 1 ? Convert.ToInt32(minutes) : Convert.ToInt32(minutes + "0"), 0);
-                d = d.Add(new TimeSpan(0, Convert.ToInt32(SelectedShortLeaveFromMinutes), 0));
-                SelectedShortLeaveToHours = d.Hours.ToString("D2");
-                SelectedShortLeaveToMinutes = d.Minutes.ToString("D2");
+                // hours. A sum of 24 hours or more wraps, because only toTime.Hours is shown.
+                var toTime = new TimeSpan(hours, minutes.Length > 1 ? Convert.ToInt32(minutes) : Convert.ToInt32(minutes + "0"), 0);
+                toTime = toTime.Add(new TimeSpan(0, Convert.ToInt32(SelectedShortLeaveFromMinutes), 0));
+                SelectedShortLeaveToHours = toTime.Hours.ToString("D2");
+                SelectedShortLeaveToMinutes = toTime.Minutes.ToString("D2");
             }
             catch (Exception)
             {

@@ -439,7 +439,7 @@ namespace HRMSApp.ViewModels
                 // "D2" pads to two digits, so 7 becomes "07".
                 for (int h = 0; h < 24; h++)
                 {
-                    ShortMissPunchFromHours.Add((h).ToString("D2"));
+                    ShortMissPunchFromHours.Add(h.ToString("D2"));
                 }
                 // Selecting the first entry means that after binding, Validate never sees a null
                 // hour.
@@ -447,9 +447,9 @@ namespace HRMSApp.ViewModels
 
                 ShortMissPunchFromMinutes = new ObservableCollection<string>();
                 // Produces twelve entries: 00, 05, and so on up to 55.
-                for (int h = 0; h <= 55; h += 5)
+                for (int m = 0; m <= 55; m += 5)
                 {
-                    ShortMissPunchFromMinutes.Add((h).ToString("D2"));
+                    ShortMissPunchFromMinutes.Add(m.ToString("D2"));
                 }
                 SelectedShortMissPunchFromMinutes = ShortMissPunchFromMinutes.FirstOrDefault();
             }
@@ -465,14 +465,14 @@ namespace HRMSApp.ViewModels
                 ShortMissPunchToHours = new ObservableCollection<string>();
                 for (int h = 0; h < 24; h++)
                 {
-                    ShortMissPunchToHours.Add((h).ToString("D2"));
+                    ShortMissPunchToHours.Add(h.ToString("D2"));
                 }
                 SelectedShortMissPunchToHours = ShortMissPunchToHours.FirstOrDefault();
 
                 ShortMissPunchToMinutes = new ObservableCollection<string>();
-                for (int h = 0; h <= 55; h += 5)
+                for (int m = 0; m <= 55; m += 5)
                 {
-                    ShortMissPunchToMinutes.Add((h).ToString("D2"));
+                    ShortMissPunchToMinutes.Add(m.ToString("D2"));
                 }
                 SelectedShortMissPunchToMinutes = ShortMissPunchToMinutes.FirstOrDefault();
             }
