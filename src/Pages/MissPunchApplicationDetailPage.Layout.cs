@@ -191,17 +191,8 @@ namespace HRMSApp.Pages {
             MemberLeavesList = memberLeavesList;
             memberLeavesList.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("MemberLeaves"));
             var memberLeaveTemplate = new DataTemplate();
-            var templateLoader = new MissPunchApplicationDetailPage.LeaveBalanceRowTemplate();
-            templateLoader.parentValues = new object[] {
-                memberLeaveTemplate,
-                memberLeavesList,
-                memberLeavesContainer,
-                mainLayout,
-                scrollView,
-                this
-            };
-            templateLoader.root = this;
-            ((IDataTemplate)memberLeaveTemplate).LoadTemplate = new System.Func<object>(templateLoader.LoadDataTemplate);
+            var templateLoader = new LeaveBalanceRowTemplate();
+            ((IDataTemplate)memberLeaveTemplate).LoadTemplate = templateLoader.LoadDataTemplate;
             BindableLayout.SetItemTemplate(memberLeavesList, memberLeaveTemplate);
             memberLeavesContainer.Children.Add(memberLeavesList);
             mainLayout.Children.Add(memberLeavesContainer);

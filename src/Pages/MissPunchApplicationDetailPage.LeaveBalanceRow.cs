@@ -9,9 +9,6 @@ namespace HRMSApp.Pages
 
         private sealed partial class LeaveBalanceRowTemplate
         {
-            internal object[] parentValues;
-            internal MissPunchApplicationDetailPage root;
-
             /// <summary>
             /// Builds the view for a single leave row.
             /// </summary>
@@ -24,12 +21,12 @@ namespace HRMSApp.Pages
                 {
                     ColumnDefinitions =
                     {
-                        new ColumnDefinition{Width=(GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.5*")},
-                        new ColumnDefinition{Width=(GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                        new ColumnDefinition{Width=(GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                        new ColumnDefinition{Width=(GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                        new ColumnDefinition{Width=(GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                        new ColumnDefinition{Width=(GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")}
+                        new ColumnDefinition{Width=new GridLength(1.5, GridUnitType.Star)},
+                        new ColumnDefinition{Width=GridLength.Star},
+                        new ColumnDefinition{Width=GridLength.Star},
+                        new ColumnDefinition{Width=GridLength.Star},
+                        new ColumnDefinition{Width=GridLength.Star},
+                        new ColumnDefinition{Width=GridLength.Star}
                     },
                     Children = {
                         CreateLeaveLabel("LeaveType", 0),
@@ -45,7 +42,7 @@ namespace HRMSApp.Pages
                 Grid.SetRow(grid, 0);
                 // Spacing 0 keeps the one-unit divider directly under the row, with no gap above
                 // it.
-                View view3 = new StackLayout
+                return new StackLayout
                 {
                     Spacing = 0.0,
                     Children = {
@@ -58,7 +55,6 @@ namespace HRMSApp.Pages
                         }
                     }
                 };
-                return view3;
             }
 
             private static Label CreateLeaveLabel(string path, int column)

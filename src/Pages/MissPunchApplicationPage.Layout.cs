@@ -121,14 +121,12 @@ namespace HRMSApp.Pages
 			var appliReceivedLoader = new AppliReceivedTemplateLoader { root = this };
 			var appliReceivedTemplate = new DataTemplate(appliReceivedLoader.LoadDataTemplate);
 			var appliReceivedGrid = CreateApplicationGrid("IsAppliReceivedView", LayoutOptions.Fill, AppliReceivedListView, "ShowEmptyAppliReceivedMessage", "AppliReceivedList", appliReceivedTemplate);
-			appliReceivedLoader.parentValues = new object[] { appliReceivedTemplate, AppliReceivedListView, appliReceivedGrid, rootGrid, this };
 			rootGrid.Children.Add(appliReceivedGrid, 0, 1);
 
 			MyAppliListView = new FlowListView();
 			var myAppliLoader = new MyAppliTemplateLoader { root = this };
 			var myAppliTemplate = new DataTemplate(myAppliLoader.LoadDataTemplate);
 			var myAppliGrid = CreateApplicationGrid("IsMyAppliView", LayoutOptions.Start, MyAppliListView, "ShowEmptyMyAppliMessage", "MyAppliList", myAppliTemplate);
-			myAppliLoader.parentValues = new object[] { myAppliTemplate, MyAppliListView, myAppliGrid, rootGrid, this };
 			rootGrid.Children.Add(myAppliGrid, 0, 1);
 
 			Content = rootGrid;

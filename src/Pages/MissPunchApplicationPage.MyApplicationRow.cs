@@ -12,7 +12,6 @@ namespace HRMSApp.Pages
         /// </summary>
         private sealed class MyAppliTemplateLoader
         {
-            internal object[] parentValues;
             internal MissPunchApplicationPage root;
 
             internal object LoadDataTemplate()

@@ -12,7 +12,6 @@ namespace HRMSApp.Pages
 
         private sealed partial class AppliReceivedTemplateLoader
         {
-            internal object[] parentValues;
             internal MissPunchApplicationPage root;
 
             /// <summary>

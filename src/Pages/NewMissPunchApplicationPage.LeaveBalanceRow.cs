@@ -12,37 +12,37 @@ namespace HRMSApp.Pages
             /// </summary>
             internal object LoadDataTemplate()
             {
-                var balanceGrid = new Xamarin.Forms.Grid
+                var balanceGrid = new Grid
                 {
-                    Padding = new Xamarin.Forms.Thickness(10, 5, 10, 5),
-                    VerticalOptions = Xamarin.Forms.LayoutOptions.Start,
+                    Padding = new Thickness(10, 5, 10, 5),
+                    VerticalOptions = LayoutOptions.Start,
                     ColumnDefinitions = {
-                        new Xamarin.Forms.ColumnDefinition
+                        new ColumnDefinition
                         {
                             // The leave type name gets 1.5 shares and each of the five numeric
                             // columns gets 1, so on a 390-unit content width it is 60 units and
                             // each number 45.
-                            Width = new Xamarin.Forms.GridLength(1.5, Xamarin.Forms.GridUnitType.Star)
+                            Width = new GridLength(1.5, GridUnitType.Star)
                         },
-                        new Xamarin.Forms.ColumnDefinition
+                        new ColumnDefinition
                         {
-                            Width = Xamarin.Forms.GridLength.Star
+                            Width = GridLength.Star
                         },
-                        new Xamarin.Forms.ColumnDefinition
+                        new ColumnDefinition
                         {
-                            Width = Xamarin.Forms.GridLength.Star
+                            Width = GridLength.Star
                         },
-                        new Xamarin.Forms.ColumnDefinition
+                        new ColumnDefinition
                         {
-                            Width = Xamarin.Forms.GridLength.Star
+                            Width = GridLength.Star
                         },
-                        new Xamarin.Forms.ColumnDefinition
+                        new ColumnDefinition
                         {
-                            Width = Xamarin.Forms.GridLength.Star
+                            Width = GridLength.Star
                         },
-                        new Xamarin.Forms.ColumnDefinition
+                        new ColumnDefinition
                         {
-                            Width = Xamarin.Forms.GridLength.Star
+                            Width = GridLength.Star
                         },
                     },
                     Children = {
@@ -55,35 +55,35 @@ namespace HRMSApp.Pages
                     }
                 };
                 // Row 0 only has effect if the returned view is placed inside a parent grid.
-                Xamarin.Forms.Grid.SetRow(balanceGrid, 0);
+                Grid.SetRow(balanceGrid, 0);
 
                 // Spacing 0 keeps the 1-unit Silver divider directly under the row, with no gap
                 // between rows and their dividers.
-                return new Xamarin.Forms.StackLayout
+                return new StackLayout
                 {
                     Spacing = 0,
                     Children = {
                         balanceGrid,
-                        new Xamarin.Forms.BoxView {
+                        new BoxView {
                             HeightRequest = 1,
-                            BackgroundColor = Xamarin.Forms.Color.Silver,
-                            HorizontalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand
+                            BackgroundColor = Color.Silver,
+                            HorizontalOptions = LayoutOptions.FillAndExpand
                         }
                     }
                 };
             }
 
-            static Xamarin.Forms.Label CreateBalanceLabel(string path, int column)
+            static Label CreateBalanceLabel(string path, int column)
             {
-                var label = new Xamarin.Forms.Label();
-                Xamarin.Forms.Grid.SetColumn(label, column);
+                var label = new Label();
+                Grid.SetColumn(label, column);
                 // The binding paths are resolved against each row's BindingContext and must match
                 // its property names as spelled, including "AllreadyApplied"; a misspelt path
                 // leaves the label empty without any error.
-                label.SetBinding(Xamarin.Forms.Label.TextProperty, path);
+                label.SetBinding(Label.TextProperty, path);
                 // A dynamic resource follows later changes to "LeaveDarkBlueLabel"; if no such key
                 // is found, the label keeps its default style.
-                label.SetDynamicResource(Xamarin.Forms.VisualElement.StyleProperty, "LeaveDarkBlueLabel");
+                label.SetDynamicResource(VisualElement.StyleProperty, "LeaveDarkBlueLabel");
                 return label;
             }
         }

@@ -17,9 +17,6 @@ namespace HRMSApp.Pages
 	{
         private sealed class DeductionsTemplateLoader
         {
-            internal object[] parentValues;
-            internal PaySlipPage root;
-
             internal object LoadDataTemplate()
             {
                 return PaySlipPage.LoadDataTemplate();

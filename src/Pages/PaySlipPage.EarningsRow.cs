@@ -24,9 +24,6 @@ namespace HRMSApp.Pages
 
         private sealed class EarningsTemplateLoader
         {
-            internal object[] parentValues;
-            internal PaySlipPage root;
-
             /// <summary>
             /// Row layout, bindings (key, rate, value) and divider styles come from PaySlipPage.xaml;
             /// the BindingContext supplies them. Each call loads the markup anew, so rows never

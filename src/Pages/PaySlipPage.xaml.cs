@@ -130,11 +130,7 @@ namespace HRMSApp.Pages
             var earningsList = new StackLayout { Spacing = 0 };
             earningsList.SetBinding(BindableLayout.ItemsSourceProperty, "PayslipDetail.earnings");
             var earningsTemplate = new DataTemplate();
-            var earningsTemplateLoader = new EarningsTemplateLoader
-            {
-                parentValues = new object[] { earningsTemplate, earningsList, detailsLayout, tableLayout, contentLayout, scrollView, this },
-                root = this
-            };
+            var earningsTemplateLoader = new EarningsTemplateLoader();
             ((IDataTemplate)earningsTemplate).LoadTemplate = earningsTemplateLoader.LoadDataTemplate;
             BindableLayout.SetItemTemplate(earningsList, earningsTemplate);
             detailsLayout.Children.Add(earningsList);
@@ -184,11 +180,7 @@ namespace HRMSApp.Pages
             var deductionsList = new StackLayout { Spacing = 0 };
             deductionsList.SetBinding(BindableLayout.ItemsSourceProperty, "PayslipDetail.deductions");
             var deductionsTemplate = new DataTemplate();
-            var deductionsTemplateLoader = new DeductionsTemplateLoader
-            {
-                parentValues = new object[] { deductionsTemplate, deductionsList, detailsLayout, tableLayout, contentLayout, scrollView, this },
-                root = this
-            };
+            var deductionsTemplateLoader = new DeductionsTemplateLoader();
             ((IDataTemplate)deductionsTemplate).LoadTemplate = deductionsTemplateLoader.LoadDataTemplate;
             BindableLayout.SetItemTemplate(deductionsList, deductionsTemplate);
             detailsLayout.Children.Add(deductionsList);

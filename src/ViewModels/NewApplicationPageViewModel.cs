@@ -452,12 +452,6 @@ namespace HRMSApp.ViewModels
 
                 BindShortLeaves();
 
-                EmployeePayslipRequest employeePayslipRequest = new EmployeePayslipRequest()
-                {
-                    CompanyCode = Settings.UserDetails.CompanyCode,
-                    CompanyID = Settings.UserDetails.CompanyId
-                };
-
                 #region Employee Info
 
                 EmployeePayslipRequest employeePayrequest = new EmployeePayslipRequest()
@@ -523,7 +517,7 @@ namespace HRMSApp.ViewModels
                 // later (08 pairs with 9). The value is overwritten below unless an exception
                 // stops the method first. An unknown hour gives index -1, and the exception is
                 // swallowed.
-                SelectedShortLeaveToHours = (ShortLeaveToHours[index]);
+                SelectedShortLeaveToHours = ShortLeaveToHours[index];
                 // This converts the selected strings to numbers. A null or non-numeric minute
                 // stops the method here, before any end time is written.
                 TimeSpan fromTime = new TimeSpan(Convert.ToInt32(hour), Convert.ToInt32(SelectedShortLeaveFromMinutes), 0);
@@ -534,11 +528,11 @@ namespace HRMSApp.ViewModels
                 // a trailing zero and read as minutes. Example: 1.5 splits to "1" and "5", which
                 // becomes 50 minutes.
                 var validShortLeaves = MemberShortLeaves.FirstOrDefault().short_leave_time.ToString().Split('.');
-                var hours = Convert.ToInt32(hour) + Convert.ToInt32(validShortLeaves[0].ToString());
+                var hours = Convert.ToInt32(hour) + Convert.ToInt32(validShortLeaves[0]);
                 string minutes = "00";
                 if (validShortLeaves.Length > 1)
                 {
-                    minutes = validShortLeaves[1].ToString();
+                    minutes = validShortLeaves[1];
                 }
                 // This adds the start hour, the allowance and the start minutes. Example: a start
                 // of 09:15 with 1.5 gives 10:50, then 11:05. TimeSpan carries minutes past 59 into
