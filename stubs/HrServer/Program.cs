@@ -1,5 +1,5 @@
-// Stand-in for the company's HR server, which can't be had here: serves every endpoint of
-// server-contract.md on 127.0.0.1, answering from the in-memory state of Store.
+// Stand-in for the company's HR server, which can't be had here: serves every endpoint the app
+// calls on 127.0.0.1, answering from the in-memory state of Store.
 using System.Net;
 using System.Runtime.InteropServices;
 using System.Text.Encodings.Web;
@@ -669,7 +669,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// The status table of contract §5; returns the refusal, or null with the new state.
+        /// The application status table; returns the refusal, or null with the new state.
         /// </summary>
         static string? Transition(string status, int approverId, int applicantId, int caller, string? flag, out string next)
         {
@@ -694,7 +694,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// Leave validation of contract §6.3; returns the refusal or null.
+        /// Leave validation; returns the refusal or null.
         /// </summary>
         static string? CheckLeave(Store s, Employee e, LeaveReq r)
         {
@@ -738,7 +738,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// Miss-punch validation of contract §6.5; returns the refusal or null.
+        /// Miss-punch validation; returns the refusal or null.
         /// </summary>
         static string? CheckMissPunch(Store s, Employee e, MissReq r)
         {

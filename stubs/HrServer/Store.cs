@@ -1,6 +1,6 @@
 // Stand-in for the company's HR server, which can't be had here: the in-memory state one server
 // instance answers from, loaded from data.json beside the assembly, and the rules that compute
-// attendance, leave balances and payslips from it (server-contract.md §5, §6).
+// attendance, leave balances and payslips from it.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -193,7 +193,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// Days a leave spans, from its dates and halves (contract §6.3).
+        /// Days a leave spans, from its dates and halves.
         /// </summary>
         public static double LeaveDays(DateTime from, DateTime to, string? firstHalf, string? secondHalf)
         {
@@ -214,7 +214,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// One calendar day of an employee (contract §6.2).
+        /// One calendar day of an employee.
         /// </summary>
         public DayInfo Day(Company c, Employee e, DateTime d)
         {
@@ -261,7 +261,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// Balance rows for the employee's allocations of the current year (contract §6.3).
+        /// Balance rows for the employee's allocations of the current year.
         /// </summary>
         public List<Balance> Balances(Employee e)
         {
@@ -287,7 +287,7 @@ namespace HrServer
         }
 
         /// <summary>
-        /// The payslip of a processed month (contract §6.4), or null when there is none.
+        /// The payslip of a processed month, or null when there is none.
         /// </summary>
         public object? Payslip(Employee e, PayrollMonth m)
         {
